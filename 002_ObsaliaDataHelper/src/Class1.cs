@@ -1,0 +1,6 @@
+namespace Obsalia.DataHelper
+{
+    public class Class1
+    {
+    }
+}
