@@ -179,6 +179,47 @@ namespace Obsalia.DataHelper
         }
 
         /// <summary>
+        /// ExecuteScalar返回Object(带参数)
+        /// </summary>
+        /// <param name="sql"></param>
+        /// <param name="p"></param>
+        /// <returns></returns>
+        public static Object ExecuteScalar(string sql, params SqlParameter[] p)
+        {
+            using (SqlConnection sqlcon = new SqlConnection(connpath))
+            {
+                using (SqlCommand sqlcmd = new SqlCommand(sql, sqlcon))
+                {
+                    sqlcmd.CommandType = CommandType.Text;
+                    try
+                    {
+                        foreach (SqlParameter item in p)
+                        {
+                            if ((item.Direction == ParameterDirection.InputOutput || item.Direction == ParameterDirection.Input) && item.Value == null)
+                            {
+                                item.Value = DBNull.Value;
+                            }
+                            sqlcmd.Parameters.Add(item);
+                        }
+                        ConnOpenOrClose(sqlcon, true);
+                        Object Obj = sqlcmd.ExecuteScalar();
+                        ConnOpenOrClose(sqlcon, false);
+                        return Obj;
+                    }
+                    catch (SqlException ex)
+                    {
+                        throw ex;
+                    }
+                    finally
+                    {
+                        sqlcmd.Dispose();
+                        ConnOpenOrClose(sqlcon, false);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// ExecuteScalar返回Object
         /// </summary>
         /// <param name="sql"></param>
