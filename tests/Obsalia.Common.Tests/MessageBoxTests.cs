@@ -1,0 +1,29 @@
+using Xunit;
+
+namespace Obsalia.Common.Tests
+{
+    public class MessageBoxTests
+    {
+        [Fact]
+        public void WritesScripts()
+        {
+            Assert.Equal("<script type=\"text/javascript\">alert('its ok\\u003cb\\u003e');</script>", Web.Page(() => MessageBox.Alert("it's \"ok\"\n<b>")));
+            Assert.Equal("<script type=\"text/javascript\">alert('saved');document.location.href='/list.aspx?id=1';</script>", Web.Page(() => MessageBox.Alert("saved", "/list.aspx?id=1")));
+            Assert.Equal("<script type=\"text/javascript\">alert('saved');parent.document.getElementById('div_SetMsg').style.display='none';parent.document.location.href='/list.aspx';</script>", Web.Page(() => MessageBox.AlertBack("saved", "/list.aspx")));
+            Assert.Equal("<script type=\"text/javascript\">alert('no');history.back(-1);</script>", Web.Page(() => MessageBox.AlertBack("no", "")));
+            Assert.Equal("<script type=\"text/javascript\">history.back(-1);</script>", Web.Page(() => MessageBox.AlertGo("'x'", "")));
+            Assert.Equal("<script type=\"text/javascript\">f(1);</script>", Web.Page(() => MessageBox.Script("f(1);")));
+            Assert.Equal("<script type=\"text/javascript\">window.top.document.location.href='/index.aspx';</script>", Web.Page(() => MessageBox.GoBack("/index.aspx")));
+            string ajax = Web.Page(() => MessageBox.Ajax("/count.ashx?id=1", "GET", false));
+            Assert.StartsWith("var ajaxbackhttp;", ajax);
+            Assert.Contains("ajaxbackhttp.open(\"GET\", \"/count.ashx?id=1\", false);", ajax);
+        }
+
+        [Fact]
+        public void ShowRedirectsToShowMsg()
+        {
+            string page = Web.Run(() => { MessageBox.Show("He said \"hi\"\n& bye", 2, "/x"); return ""; });
+            Assert.Contains("href=\"/ShowMsg.aspx?type=2&msg=He+said+hi%26+bye&ref=/x\"", page);
+        }
+    }
+}
