@@ -144,7 +144,7 @@ namespace SqlServerStandIn
             Token first = tokens[start];
             if (first.Text == ";")
                 return start + 1;
-            if (first.Is("begin") && !(start + 1 < tokens.Count && tokens[start + 1].Is("tran", "transaction")))
+            if (first.Is("begin"))
             {
                 int j = start + 1;
                 while (j < tokens.Count && !tokens[j].Is("end"))
@@ -194,7 +194,6 @@ namespace SqlServerStandIn
                 return;
             if (first.Is("begin"))
             {
-                if (tokens[start + 1].Is("tran", "transaction")) return;
                 for (int j = start + 1; j < end - 1;)
                 {
                     int next = StatementEnd(tokens, j);

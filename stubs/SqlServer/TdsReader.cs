@@ -1,4 +1,4 @@
-// Stand-in for SQL Server: reads the payload of client requests (SQL batch, RPC, transaction manager).
+// Stand-in for SQL Server: reads the payload of client requests (SQL batch, RPC).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -106,7 +106,6 @@ namespace SqlServerStandIn
             private readonly IEngine engine;
             private readonly int spid;
             private int packetSize = 4096;
-            private long transactionId;
 
             public Session(Stream stream, IEngine engine, int spid)
             {
@@ -138,9 +137,6 @@ namespace SqlServerStandIn
                             break;
                         case 0x03: // RPC
                             Send(Respond(TdsWriter.TokenDoneProc, w => Rpc(w, message)));
-                            break;
-                        case 0x0E: // transaction manager request
-                            Send(Respond(TdsWriter.TokenDone, w => TransactionManager(w, message)));
                             break;
                         case 0x06: // attention: everything was answered already, so just acknowledge it
                             var ack = new TdsWriter();
@@ -316,39 +312,6 @@ namespace SqlServerStandIn
                 }
                 if (results.Count == 0 && !inProc)
                     w.Done(TdsWriter.TokenDone, 0, 0, 0);
-            }
-
-            /// <summary>Begin, commit, rollback and save become T-SQL batches for the engine, with the ENVCHANGE SqlClient expects.</summary>
-            private void TransactionManager(TdsWriter w, byte[] message)
-            {
-                var r = new TdsReader(message);
-                r.SkipAllHeaders();
-                int request = r.UShort();
-                byte[] none = new byte[0];
-                byte[] current = BitConverter.GetBytes(transactionId);
-                switch (request)
-                {
-                    case 5: // TM_BEGIN_XACT: isolation level, name
-                        engine.ExecuteBatch("BEGIN TRANSACTION");
-                        w.EnvChange(8, BitConverter.GetBytes(++transactionId), none);
-                        break;
-                    case 7: // TM_COMMIT_XACT
-                        engine.ExecuteBatch("COMMIT TRANSACTION");
-                        w.EnvChange(9, none, current);
-                        break;
-                    case 8: // TM_ROLLBACK_XACT: name (its length in bytes), flags
-                        string name = r.UStr(r.Byte() / 2);
-                        engine.ExecuteBatch(name.Length > 0 ? "ROLLBACK TRANSACTION " + name : "ROLLBACK TRANSACTION");
-                        if (name.Length == 0)
-                            w.EnvChange(10, none, current);
-                        break;
-                    case 9: // TM_SAVE_XACT: name (its length in bytes)
-                        engine.ExecuteBatch("SAVE TRANSACTION " + r.UStr(r.Byte() / 2));
-                        break;
-                    default:
-                        throw new NotSupportedException("Transaction manager request " + request + " is not supported by the stand-in.");
-                }
-                w.Done(TdsWriter.TokenDone, 0, 0, 0);
             }
         }
     }
