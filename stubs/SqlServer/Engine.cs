@@ -17,7 +17,6 @@ namespace SqlServerStandIn
 
         private readonly SqliteConnection db;
         private HashSet<string> textColumns;
-        private bool noCount;
 
         private class Variable
         {
@@ -214,23 +213,13 @@ namespace SqlServerStandIn
             else if (first.Is("declare"))
             {
                 foreach (List<Token> part in Split(tokens.GetRange(start + 1, end - start - 1)))
-                {
-                    int i = part.Count > 1 && part[1].Is("as") ? 2 : 1;
-                    Variable v = new Variable();
-                    ParseType(part, ref i, out v.Type, out v.Size);
-                    scope[part[0].Text] = v;
-                    if (i < part.Count && part[i].Text == "=")
-                        v.Value = Coerce(Evaluate(part.GetRange(i + 1, part.Count - i - 1), scope), v.Type);
-                }
+                    Declare(part, scope);
             }
             else if (first.Is("set"))
             {
                 Token target = tokens[start + 1];
                 if (target.Kind != TokenKind.Variable)
-                {
-                    if (target.Is("nocount")) noCount = tokens[start + 2].Is("on");
                     return;
-                }
                 Variable v = Lookup(scope, target.Text);
                 if (tokens[start + 2].Text != "=") throw new FormatException("Incorrect syntax near '" + tokens[start + 2].Text + "'.");
                 v.Value = Coerce(Evaluate(tokens.GetRange(start + 3, end - start - 3), scope), v.Type);
@@ -316,15 +305,7 @@ namespace SqlServerStandIn
             Scope scope = new Scope();
             List<string> order = new List<string>();
             foreach (List<Token> part in Split(Tokens(row[0])))
-            {
-                int i = part.Count > 1 && part[1].Is("as") ? 2 : 1;
-                Variable v = new Variable();
-                ParseType(part, ref i, out v.Type, out v.Size);
-                if (i < part.Count && part[i].Text == "=")
-                    v.Value = Coerce(Evaluate(part.GetRange(i + 1, part.Count - i - (part[part.Count - 1].Is("output", "out") ? 2 : 1)), scope), v.Type);
-                scope[part[0].Text] = v;
-                order.Add(part[0].Text);
-            }
+                order.Add(Declare(part, scope));
             for (int k = 0; k < values.Count; k++)
             {
                 string key = string.IsNullOrEmpty(values[k].Name) ? (k < order.Count ? order[k] : "") : values[k].Name;
@@ -349,13 +330,7 @@ namespace SqlServerStandIn
             if (values.Count > 1 && values[1].Value != null)
             {
                 foreach (List<Token> part in Split(Tokens((string)values[1].Value)))
-                {
-                    int i = 1;
-                    Variable v = new Variable();
-                    ParseType(part, ref i, out v.Type, out v.Size);
-                    scope[part[0].Text] = v;
-                    order.Add(part[0].Text);
-                }
+                    order.Add(Declare(part, scope));
             }
             for (int k = 2; k < values.Count; k++)
             {
@@ -389,6 +364,21 @@ namespace SqlServerStandIn
                 ExecuteSql(values, results);
             else
                 Call(name, values, results);
+        }
+
+        /// <summary>Declares "@name [as] type [= value] [output]" in the scope and returns the name.</summary>
+        private string Declare(List<Token> part, Scope scope)
+        {
+            int i = part.Count > 1 && part[1].Is("as") ? 2 : 1;
+            Variable v = new Variable();
+            ParseType(part, ref i, out v.Type, out v.Size);
+            scope[part[0].Text] = v;
+            if (i < part.Count && part[i].Text == "=")
+            {
+                int end = part.Count - (part[part.Count - 1].Is("output", "out") ? 1 : 0);
+                v.Value = Coerce(Evaluate(part.GetRange(i + 1, end - i - 1), scope), v.Type);
+            }
+            return part[0].Text;
         }
 
         private static void ParseType(List<Token> part, ref int i, out SqlType type, out int size)
@@ -464,7 +454,7 @@ namespace SqlServerStandIn
             {
                 if (dr.FieldCount > 0)
                     results.Add(Read(dr));
-                else if (sql[0].Is("insert", "update", "delete") && !noCount)
+                else if (sql[0].Is("insert", "update", "delete"))
                     results.Add(dr.RecordsAffected);
             }
             if (ddl)
