@@ -63,12 +63,13 @@ namespace Obsalia.Common
                 strHtml = strHtml.Replace("'", "&#39;");
                 strHtml = strHtml.Replace(";", "&#59;");
                 strHtml = strHtml.Replace("&#39&#59;", "&#39;");
+                strHtml = strHtml.Replace("&#37&#59;", "&#37;");
                 strHtml = strHtml.Replace("&amp&#59;", "&amp;");
                 strHtml = strHtml.Replace("&ldquo&#59;", "&ldquo;");
                 strHtml = strHtml.Replace("&rdquo&#59;", "&rdquo;");
                 strHtml = strHtml.Replace("&nbsp&#59;", "&nbsp;");
                 strHtml = strHtml.Replace("&hellip&#59;", "&hellip;");
-                strHtml = strHtml.Replace("^", "&#96;");
+                strHtml = strHtml.Replace("^", "&#94;");
                 strHtml = strHtml.Replace("{", "&#123;");
                 strHtml = ReplaceScript(strHtml);
                 

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Obsalia.Common.Tests
@@ -20,10 +21,20 @@ namespace Obsalia.Common.Tests
         }
 
         [Fact]
-        public void ShowRedirectsToShowMsg()
+        public void ShowGoesToShowMsg()
         {
             string page = Web.Run(() => { MessageBox.Show("He said \"hi\"\n& bye", 2, "/x"); return ""; });
             Assert.Contains("href=\"/ShowMsg.aspx?type=2&msg=He+said+hi%26+bye&ref=/x\"", page);
+            page = Web.Get("/ShowMsg.aspx?type=2&msg=He+said+hi%26+bye&ref=/x");
+            Assert.Contains("<h3>错误提示</h3>", page);
+            Assert.Contains("<p>He said hi&amp; bye</p>", page);
+            Assert.Contains("<a href=\"/x\">", page);
+
+            string url = Regex.Match(Web.Run(() => { MessageBox.Show("保存成功", 1); return ""; }), "href=\"([^\"]*)\"").Groups[1].Value;
+            page = Web.Get(url);
+            Assert.Contains("<h3>成功提示</h3>", page);
+            Assert.Contains("<p>保存成功</p>", page);
+            Assert.Contains("<a href=\"javascript:history.back(-1);\">", page);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Obsalia.Common.Tests
             Assert.Equal("标题很长..", Utils.TitleCut("标题很长的文章", 4));
             Assert.Equal("短", Utils.TitleCut("短", 4));
             Assert.Equal("<br/><img onload=\"javascript:if(this.width>440)this.width=440;\" src=\"http://a/b.png\" alt=\"img\"/>", Utils.UbbToHtml("[img]http://a/B.PNG[/img][img]x.bmp[/img]"));
-            Assert.Equal("it&#39;s &amp; &#123;x}", Web.Run(() => Utils.EncodeHtml("it's%20&amp;%20{x}<script>go()</script>")));
+            Assert.Equal("it&#39;s &amp; &#123;x} &#94; 50&#37;", Web.Run(() => Utils.EncodeHtml("it's%20&amp;%20{x}%20^%2050%25<script>go()</script>")));
             Assert.Equal("a+b%26c%3d%e4%b8%ad", Web.Run(() => Utils.UrlEncode("a b&c=中")));
             Assert.Equal("a b&c=中", Web.Run(() => Utils.UrlDecode("a+b%26c%3d%e4%b8%ad")));
             Assert.Equal("&lt;a href=&quot;x&quot;&gt;", Web.Run(() => Utils.HtmlEncode("<a href=\"x\">")));
