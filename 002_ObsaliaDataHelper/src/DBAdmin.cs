@@ -41,9 +41,9 @@ namespace Obsalia.DataHelper
             parameters[9].Value = model.AdminID;
 
             if (b)
-                DbHelper.ExecuteSql("insert into obsalia_Admin([UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[editDate],IsDel) values(@UserName,@Password,@GroupGrades,@GroupSet,@LoginTime,@LoginIP,@LoginNum,@IsLock,@editDate,0)", parameters);
+                model.AdminID = Convert.ToInt32(DbHelper.ExecuteScalar("insert into obsalia_Admin([UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[editDate],IsDel) values(@UserName,@Password,@GroupGrades,@GroupSet,@LoginTime,@LoginIP,@LoginNum,@IsLock,@editDate,0);select SCOPE_IDENTITY()", parameters));
             else
-                DbHelper.ExecuteSql("update obsalia_Admin set [UserName]=@UserName,[Password]=@Password,[GroupGrades]=@GroupGrades,[GroupSet]=@GroupSet,[LoginTime]=LoginTime,[LoginIP]=LoginIP,[LoginNum]=LoginNum,[IsLock]=@IsLock,[editDate]=@editDate,IsDel=0 where [AdminID]=@AdminID", parameters);
+                DbHelper.ExecuteSql("update obsalia_Admin set [UserName]=@UserName,[Password]=@Password,[GroupGrades]=@GroupGrades,[GroupSet]=@GroupSet,[LoginTime]=@LoginTime,[LoginIP]=@LoginIP,[LoginNum]=@LoginNum,[IsLock]=@IsLock,[editDate]=@editDate,IsDel=0 where [AdminID]=@AdminID", parameters);
             return model.AdminID;
         }
         #endregion
@@ -94,11 +94,11 @@ namespace Obsalia.DataHelper
         /// </summary>
         /// <param name="strvalue">传入修改的字符串</param>
         /// <param name="ziduan">传入要修改根据的字段</param>
-        /// <param name="id">替换的ID或条件</param>
+        /// <param name="id">替换的ID或条件值</param>
         /// <returns>成功条数</returns>
         public int UpDateAdmin(string strvalue, string ziduan, object id)
         {
-            return DbHelper.ExecuteSql(string.Format("update obsalia_Admin set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(string.Format("update obsalia_Admin set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
         }
         #endregion
 
@@ -218,7 +218,7 @@ namespace Obsalia.DataHelper
             List<string> list = new List<string>();
             foreach (string s in ids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                 list.Add(int.Parse(s.Trim()).ToString());
-            return string.Join(",", list.ToArray());
+            return list.Count > 0 ? string.Join(",", list.ToArray()) : "0";
         }
 
         /// <summary>
@@ -255,10 +255,7 @@ namespace Obsalia.DataHelper
                 strSql.AppendFormat(@"select Top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where IsDel={4}{2}{3}", values);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0)
-                    strSql.AppendFormat(@"select top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where AdminID<(select min(AdminID) from (select top {1} AdminID from obsalia_Admin where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", values);
-                else
-                    strSql.AppendFormat(@"select top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where AdminID>(select max(AdminID) from (select top {1} AdminID from obsalia_Admin where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", values);
+                strSql.AppendFormat(@"select top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where AdminID not in(select top {1} AdminID from obsalia_Admin where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", values);
             }
             return DbHelper.ExecuteReader(strSql.ToString());
         }
@@ -277,10 +274,7 @@ namespace Obsalia.DataHelper
                 strSql.AppendFormat(@"select Top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where IsDel={4}{2}{3}", values);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0)
-                    strSql.AppendFormat(@"select top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where AdminID<(select min(AdminID) from (select top {1} AdminID from obsalia_Admin where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", values);
-                else
-                    strSql.AppendFormat(@"select top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where AdminID>(select max(AdminID) from (select top {1} AdminID from obsalia_Admin where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", values);
+                strSql.AppendFormat(@"select top {0} [UserName],[Password],[GroupGrades],[GroupSet],[LoginTime],[LoginIP],[LoginNum],[IsLock],[addDate],[editDate],[AdminID] from obsalia_Admin where AdminID not in(select top {1} AdminID from obsalia_Admin where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", values);
             }
             return DbHelper.ExecuteDateTable(strSql.ToString());
         }

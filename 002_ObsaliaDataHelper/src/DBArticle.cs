@@ -118,18 +118,20 @@ namespace Obsalia.DataHelper
         {
 
             StringBuilder strSql = new StringBuilder();
+            SqlParameter[] parameters = new SqlParameter[StrValue.Length];
             strSql.Append("update obsalia_Article set ");
             for (int i = 0; i < StrValue.Length; i++)
             {
                 strSql.Append(StrValue[i][0].ToString());
                 strSql.Append(" = ");
-                strSql.Append(StrValue[i][1].ToString());
+                strSql.Append("@Value" + i);
+                parameters[i] = new SqlParameter("@Value" + i, StrValue[i][1]);
                 if (i < StrValue.Length - 1)
                     strSql.Append(",");
             }
             strSql.Append(" where ArticleID=");
             strSql.Append(ID.ToString());
-            return DbHelper.ExecuteSql(strSql.ToString());
+            return DbHelper.ExecuteSql(strSql.ToString(), parameters);
         }
 
 
@@ -140,7 +142,7 @@ namespace Obsalia.DataHelper
         /// <returns>受影响的行数</returns>
         public int UpDateArticle(string strvalue,string ziduan,object id)
         {
-            return DbHelper.ExecuteSql(string.Format("update obsalia_Article set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(string.Format("update obsalia_Article set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
         }
 
         /// <summary>
@@ -307,7 +309,7 @@ namespace Obsalia.DataHelper
             if (curpage == 1)
                 sb.AppendFormat("select Top {0} [ClassID],[ChannelID],[SubjectID],[Title],[TitleColor],[TitleStyle],[Author],[AuthorID],[Explain],[Keywords],[Content],[Top],[HomeShow],[Best],[Auditing],[Remark],[Homepic],[Money],[Integral],[UserGroup],[Hits],[Stars],[IsDel],[HtmlUrl],[TemplateUrl],[AddIP],[addDate],[editDate],[ArticleID],ClassName,SubjectName,OnlyTemp from obsalia_Article where IsDel={4}{2}{3}", strparam);
             else
-                sb.AppendFormat("select top {0} [ClassID],[ChannelID],[SubjectID],[Title],[TitleColor],[TitleStyle],[Author],[AuthorID],[Explain],[Keywords],[Content],[Top],[HomeShow],[Best],[Auditing],[Remark],[Homepic],[Money],[Integral],[UserGroup],[Hits],[Stars],[IsDel],[HtmlUrl],[TemplateUrl],[AddIP],[addDate],[editDate],[ArticleID],ClassName,SubjectName,OnlyTemp from obsalia_Article where ArticleID<(select min(ArticleID) from (select top {1} ArticleID from obsalia_Article where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", strparam);
+                sb.AppendFormat("select top {0} [ClassID],[ChannelID],[SubjectID],[Title],[TitleColor],[TitleStyle],[Author],[AuthorID],[Explain],[Keywords],[Content],[Top],[HomeShow],[Best],[Auditing],[Remark],[Homepic],[Money],[Integral],[UserGroup],[Hits],[Stars],[IsDel],[HtmlUrl],[TemplateUrl],[AddIP],[addDate],[editDate],[ArticleID],ClassName,SubjectName,OnlyTemp from obsalia_Article where ArticleID not in(select top {1} ArticleID from obsalia_Article where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", strparam);
 
             return DbHelper.ExecuteReader(sb.ToString());
         }
@@ -369,12 +371,12 @@ namespace Obsalia.DataHelper
         /// 根据ID得到数据
         /// </summary>
         /// <param name="name">ID</param>
-        /// <param name="where">条件部分</param>
+        /// <param name="where">文章ID</param>
         /// <returns>返回对象</returns>
         public object GetValue(string name, string where)
         {
-            string str = "select " + name + " from obsalia_Article where ArticleID=" + where;
-            Object t = DbHelper.ExecuteScalar(str);
+            string str = "select " + name + " from obsalia_Article where ArticleID=@where";
+            Object t = DbHelper.ExecuteScalar(str, new SqlParameter("@where", where));
             return t == DBNull.Value ? "" : t;
         }
 

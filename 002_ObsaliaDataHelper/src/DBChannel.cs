@@ -71,17 +71,19 @@ namespace Obsalia.DataHelper//sqlserver模块
         public int UpDateChannel(List<string>[] StrValue, int ID)
         {
             StringBuilder strSql = new StringBuilder();
+            SqlParameter[] parameters = new SqlParameter[StrValue.Length];
             strSql.Append("update obsalia_Channel set ");
             for (int i = 0; i < StrValue.Length; i++)
             {
                 strSql.Append(StrValue[i][0].ToString());
                 strSql.Append(" = ");
-                strSql.Append(StrValue[i][1].ToString());
+                strSql.Append("@Value" + i);
+                parameters[i] = new SqlParameter("@Value" + i, StrValue[i][1]);
                 if (i < StrValue.Length - 1) strSql.Append(",");
             }
             strSql.Append(" where ChannelID=");
             strSql.Append(ID.ToString());
-            return DbHelper.ExecuteSql(strSql.ToString());
+            return DbHelper.ExecuteSql(strSql.ToString(), parameters);
         }
 
         /// <summary>
@@ -232,7 +234,7 @@ namespace Obsalia.DataHelper//sqlserver模块
             if (curpage == 1) strSql.AppendFormat("select Top {0} [ChannelName],[NameColor],[Explain],[Keywords],[ChannelMode],[TemplateID],[ChannelDir],[OpenType],[IsHide],[SmallName],[IsClose],[IsDel],[addDate],[eidtDate],CnlConfig,[ChannelID] from obsalia_Channel where IsDel={4}{2}{3}", list);
             else
             {
-                strSql.AppendFormat("select top {0} [ChannelName],[NameColor],[Explain],[Keywords],[ChannelMode],[TemplateID],[ChannelDir],[OpenType],[IsHide],[SmallName],[IsClose],[IsDel],[addDate],[eidtDate],CnlConfig,[ChannelID] from obsalia_Channel where ChannelID<(select min(ChannelID) from (select top {1} ChannelID from obsalia_Channel where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", list);
+                strSql.AppendFormat("select top {0} [ChannelName],[NameColor],[Explain],[Keywords],[ChannelMode],[TemplateID],[ChannelDir],[OpenType],[IsHide],[SmallName],[IsClose],[IsDel],[addDate],[eidtDate],CnlConfig,[ChannelID] from obsalia_Channel where ChannelID not in(select top {1} ChannelID from obsalia_Channel where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", list);
             }
             return DbHelper.ExecuteReader(strSql.ToString());
         }

@@ -98,18 +98,20 @@ namespace Obsalia.DataHelper
         public int UpDateClass(List<string>[] StrValue, int ID)
         {
             StringBuilder strSql = new StringBuilder();
+            SqlParameter[] parameters = new SqlParameter[StrValue.Length];
             strSql.Append("update obsalia_Class set ");
             for (int i = 0; i < StrValue.Length; i++)
             {
                 strSql.Append(StrValue[i][0].ToString());
                 strSql.Append(" = ");
-                strSql.Append(StrValue[i][1].ToString());
+                strSql.Append("@Value" + i);
+                parameters[i] = new SqlParameter("@Value" + i, StrValue[i][1]);
                 if (i < StrValue.Length - 1)
                     strSql.Append(",");
             }
             strSql.Append(" where ClassID=");
             strSql.Append(ID.ToString());
-            return DbHelper.ExecuteSql(strSql.ToString());
+            return DbHelper.ExecuteSql(strSql.ToString(), parameters);
         }
 
         /// <summary>
@@ -121,50 +123,51 @@ namespace Obsalia.DataHelper
             parameter.Value = id;
             Obsalia.Model.M_Class model = new Obsalia.Model.M_Class();
             string sqlstr = "select [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where ClassID=@id";
-            SqlDataReader dr;
             SqlParameter[] parameters = { parameter };
-            dr = DbHelper.ExecuteReader(sqlstr, parameters);
-            if (dr.Read())
+            using (SqlDataReader dr = DbHelper.ExecuteReader(sqlstr, parameters))
             {
-                model.Parent = Convert.ToInt32(dr["Parent"]);
-                model.ChannelID = Convert.ToInt32(dr["ChannelID"]);
-                model.RootID = Convert.ToInt32(dr["RootID"]);
-                model.Depth = Convert.ToInt32(dr["Depth"]);
-                model.OrderID = Convert.ToInt32(dr["OrderID"]);
-                model.ParentStr = Convert.ToString(dr["ParentStr"]);
-                model.ChildNum = Convert.ToInt32(dr["ChildNum"]);
-                model.ChildStr = Convert.ToString(dr["ChildStr"]);
-                model.ClassName = Convert.ToString(dr["ClassName"]);
-                model.NameColor = Convert.ToString(dr["NameColor"]);
-                model.NameStyle = Convert.ToInt32(dr["NameStyle"]);
-                model.Explain = Convert.ToString(dr["Explain"]);
-                model.Keywords = Convert.ToString(dr["Keywords"]);
-                model.ListTemp = Convert.ToString(dr["ListTemp"]);
-                model.HomeTemp = Convert.ToString(dr["HomeTemp"]);
-                model.ClassDir = Convert.ToString(dr["ClassDir"]);
-                model.OpenType = Convert.ToBoolean(dr["OpenType"]);
-                model.IsHide = Convert.ToBoolean(dr["IsHide"]);
-                model.IsClose = Convert.ToBoolean(dr["IsClose"]);
-                model.ShowPic = Convert.ToString(dr["ShowPic"]);
-                model.IsDel = Convert.ToBoolean(dr["IsDel"]);
-                model.addDate = Convert.ToDateTime(dr["addDate"]);
-                model.editDate = Convert.ToDateTime(dr["editDate"]);
-                model.ClassID = Convert.ToInt32(dr["ClassID"]);
-                model.IsOutLink = Convert.ToBoolean(dr["IsOutLink"]);
-                model.OutLink = Convert.ToString(dr["OutLink"]);
-                model.ShowGroup = Convert.ToInt32(dr["ShowGroup"]);
-                model.OnlyTemp = Convert.ToBoolean(dr["OnlyTemp"]);
-                model.ModuleID = Convert.ToInt32(dr["ModuleID"]);
-                model.ModuleName = Convert.ToString(dr["ModuleName"]);
-                dr.Close();
-                dr.Dispose();
-                return model;
-            }
-            else
-            {
-                dr.Close();
-                dr.Dispose();
-                return null;
+                if (dr.Read())
+                {
+                    model.Parent = Convert.ToInt32(dr["Parent"]);
+                    model.ChannelID = Convert.ToInt32(dr["ChannelID"]);
+                    model.RootID = Convert.ToInt32(dr["RootID"]);
+                    model.Depth = Convert.ToInt32(dr["Depth"]);
+                    model.OrderID = Convert.ToInt32(dr["OrderID"]);
+                    model.ParentStr = Convert.ToString(dr["ParentStr"]);
+                    model.ChildNum = Convert.ToInt32(dr["ChildNum"]);
+                    model.ChildStr = Convert.ToString(dr["ChildStr"]);
+                    model.ClassName = Convert.ToString(dr["ClassName"]);
+                    model.NameColor = Convert.ToString(dr["NameColor"]);
+                    model.NameStyle = Convert.ToInt32(dr["NameStyle"]);
+                    model.Explain = Convert.ToString(dr["Explain"]);
+                    model.Keywords = Convert.ToString(dr["Keywords"]);
+                    model.ListTemp = Convert.ToString(dr["ListTemp"]);
+                    model.HomeTemp = Convert.ToString(dr["HomeTemp"]);
+                    model.ClassDir = Convert.ToString(dr["ClassDir"]);
+                    model.OpenType = Convert.ToBoolean(dr["OpenType"]);
+                    model.IsHide = Convert.ToBoolean(dr["IsHide"]);
+                    model.IsClose = Convert.ToBoolean(dr["IsClose"]);
+                    model.ShowPic = Convert.ToString(dr["ShowPic"]);
+                    model.IsDel = Convert.ToBoolean(dr["IsDel"]);
+                    model.addDate = Convert.ToDateTime(dr["addDate"]);
+                    model.editDate = Convert.ToDateTime(dr["editDate"]);
+                    model.ClassID = Convert.ToInt32(dr["ClassID"]);
+                    model.IsOutLink = Convert.ToBoolean(dr["IsOutLink"]);
+                    model.OutLink = Convert.ToString(dr["OutLink"]);
+                    model.ShowGroup = Convert.ToInt32(dr["ShowGroup"]);
+                    model.OnlyTemp = Convert.ToBoolean(dr["OnlyTemp"]);
+                    model.ModuleID = Convert.ToInt32(dr["ModuleID"]);
+                    model.ModuleName = Convert.ToString(dr["ModuleName"]);
+                    dr.Close();
+                    dr.Dispose();
+                    return model;
+                }
+                else
+                {
+                    dr.Close();
+                    dr.Dispose();
+                    return null;
+                }
             }
         }
 
@@ -372,10 +375,7 @@ namespace Obsalia.DataHelper
                 strSql.AppendFormat("select Top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where IsDel={4}{2}{3}", sqlstr);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") >= 1)
-                    strSql.AppendFormat("select top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where ClassID<(select min(ClassID) from (select top {1} ClassID from obsalia_Class where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", sqlstr);
-                else
-                    strSql.AppendFormat("select top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where ClassID>(select max(ClassID) from (select top {1} ClassID from obsalia_Class where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", sqlstr);
+                strSql.AppendFormat("select top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where ClassID not in(select top {1} ClassID from obsalia_Class where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", sqlstr);
             }
             return DbHelper.ExecuteReader(strSql.ToString());
         }
@@ -391,10 +391,7 @@ namespace Obsalia.DataHelper
                 strSql.AppendFormat("select Top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where IsDel={4}{2}{3}", sqlstr);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") >= 1)
-                    strSql.AppendFormat("select top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where ClassID<(select min(ClassID) from (select top {1} ClassID from obsalia_Class where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", sqlstr);
-                else
-                    strSql.AppendFormat("select top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where ClassID>(select max(ClassID) from (select top {1} ClassID from obsalia_Class where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", sqlstr);
+                strSql.AppendFormat("select top {0} [Parent],[ChannelID],[RootID],[Depth],[OrderID],[ParentStr],[ChildNum],[ChildStr],[ClassName],[NameColor],[NameStyle],[Explain],[Keywords],[ListTemp],[HomeTemp],[ClassDir],[OpenType],[IsHide],[IsClose],[ShowPic],[IsDel],[addDate],[editDate],[ClassID],[IsOutLink],[OutLink],[ShowGroup],OnlyTemp,ModuleID,ModuleName from obsalia_Class where ClassID not in(select top {1} ClassID from obsalia_Class where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", sqlstr);
             }
             return DbHelper.ExecuteDateTable(strSql.ToString());
         }
@@ -459,14 +456,16 @@ namespace Obsalia.DataHelper
         {
             SqlParameter parameter = new SqlParameter("@ChildStr", SqlDbType.VarChar);
             parameter.Value = ChildStr ?? "";
-            DbHelper.ExecuteSql("update Obsalia_Class set ChildNum=ChildNum+1,ChildStr=ChildStr+@ChildStr where ClassID in (" + ToIdList(ParentStr, false) + ")", parameter);
+            string parentIds = ToIdList(ParentStr, false);
+            if (parentIds.Length > 0)
+                DbHelper.ExecuteSql("update Obsalia_Class set ChildNum=ChildNum+1,ChildStr=ChildStr+@ChildStr where ClassID in (" + parentIds + ")", parameter);
         }
         /// <summary>
         /// 获得某个表列指定的值
         /// </summary>
         public object GetValue(string name, string where)
         {
-            object value = DbHelper.ExecuteScalar("select " + name + " from obsalia_Class where ClassID=" + where);
+            object value = DbHelper.ExecuteScalar("select " + name + " from obsalia_Class where ClassID=@where", new SqlParameter("@where", where));
             if (value != DBNull.Value)
                 return value;
             else

@@ -32,7 +32,7 @@ namespace Obsalia.DataHelper
 			parameters[7].Value = model.IsDel;
 			parameters[8].Value = model.FriendID;
 			if(b)
-			DbHelper.ExecuteSql("insert into obsalia_Friend([UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel]) values(@UserID,@FUserID,@UserName,@FUserName,@IsOk,@FDate,@FMsg,@IsDel)", parameters);
+			model.FriendID = Convert.ToInt32(DbHelper.ExecuteScalar("insert into obsalia_Friend([UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel]) values(@UserID,@FUserID,@UserName,@FUserName,@IsOk,@FDate,@FMsg,@IsDel);select SCOPE_IDENTITY()", parameters));
 			else
 			DbHelper.ExecuteSql("update obsalia_Friend set [UserID]=@UserID,[FUserID]=@FUserID,[UserName]=@UserName,[FUserName]=@FUserName,[IsOk]=@IsOk,[FDate]=@FDate,[FMsg]=@FMsg,[IsDel]=@IsDel where [FriendID]=@FriendID", parameters);
 			return model.FriendID;
@@ -74,7 +74,7 @@ namespace Obsalia.DataHelper
 		}
         public int UpDateFriend(string strvalue, string ziduan, object id)
         {
-            return DbHelper.ExecuteSql(String.Format("update obsalia_Friend set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(String.Format("update obsalia_Friend set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
         }
 		public M_Friend GetModel(int id)
 		{
@@ -204,10 +204,7 @@ namespace Obsalia.DataHelper
 			}
 			else
 			{
-				if (orderid.ToLower().LastIndexOf("desc")>0)
-				sbsql.AppendFormat("select top {0} [UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel],[FriendID] from obsalia_Friend where FriendID<(select min(FriendID) from (select top {1} FriendID from obsalia_Friend where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",str);
-				else
-				sbsql.AppendFormat("select top {0} [UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel],[FriendID] from obsalia_Friend where FriendID>(select max(FriendID) from (select top {1} FriendID from obsalia_Friend where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",str);
+				sbsql.AppendFormat("select top {0} [UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel],[FriendID] from obsalia_Friend where FriendID not in(select top {1} FriendID from obsalia_Friend where IsDel={4}{2}{3}) and IsDel={4}{2}{3}",str);
 			}
 	        return DbHelper.ExecuteReader(sbsql.ToString());
 			} 
@@ -229,10 +226,7 @@ namespace Obsalia.DataHelper
 				}
 				else
 				{
-					if (orderid.ToLower().LastIndexOf("desc") > 0)
-						sbsql.AppendFormat("select top {0} [UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel],[FriendID] from obsalia_Friend where FriendID<(select min(FriendID) from (select top {1} FriendID from obsalia_Friend where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", str);
-					else
-					   sbsql.AppendFormat("select top {0} [UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel],[FriendID] from obsalia_Friend where FriendID>(select max(FriendID) from (select top {1} FriendID from obsalia_Friend where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", str);
+					sbsql.AppendFormat("select top {0} [UserID],[FUserID],[UserName],[FUserName],[IsOk],[FDate],[FMsg],[IsDel],[FriendID] from obsalia_Friend where FriendID not in(select top {1} FriendID from obsalia_Friend where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", str);
 				}
 				
 	            return DbHelper.ExecuteDateTable(sbsql.ToString());

@@ -43,8 +43,8 @@ namespace Obsalia.DataHelper
             commandParameters[7].Value = model.GameTypeID;
             if (b)
             {
-                DbHelper.ExecuteSql("insert into obsalia_GameType([classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir]) " +
-                    "values(@classname,@Num,@OrderID,@classMsg,@IsDel,@AddDate,@classDir)", commandParameters);
+                model.GameTypeID = Convert.ToInt32(DbHelper.ExecuteScalar("insert into obsalia_GameType([classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir]) " +
+                    "values(@classname,@Num,@OrderID,@classMsg,@IsDel,@AddDate,@classDir);select SCOPE_IDENTITY()", commandParameters));
             }
             else
             {
@@ -108,7 +108,7 @@ namespace Obsalia.DataHelper
                     sb.Append(",");
                 sb.Append(int.Parse(part.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
             }
-            return sb.ToString();
+            return sb.Length > 0 ? sb.ToString() : "0";
         }
         
         /// <summary>
@@ -119,7 +119,7 @@ namespace Obsalia.DataHelper
         /// <param name="id">条件值</param>
         public int UpDateGameType(string strvalue, string ziduan,object id)
         {
-            return DbHelper.ExecuteSql(string.Format("update obsalia_GameType set {0} where {1}={2}", strvalue,ziduan,id));
+            return DbHelper.ExecuteSql(string.Format("update obsalia_GameType set {0} where {1}=@id", strvalue,ziduan), new SqlParameter("@id", id));
         }
         
         /// <summary>
@@ -261,10 +261,7 @@ namespace Obsalia.DataHelper
                 strSql.AppendFormat("select Top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where IsDel={4}{2}{3}", paras);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0)
-                    strSql.AppendFormat("select top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where GameTypeID<(select min(GameTypeID) from (select top {1} GameTypeID from obsalia_GameType where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", paras);
-                else
-                    strSql.AppendFormat("select top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where GameTypeID>(select max(GameTypeID) from (select top {1} GameTypeID from obsalia_GameType where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", paras);
+                strSql.AppendFormat("select top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where GameTypeID not in(select top {1} GameTypeID from obsalia_GameType where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", paras);
             }
             return DbHelper.ExecuteReader(strSql.ToString());
         }
@@ -284,10 +281,7 @@ namespace Obsalia.DataHelper
                 strSql.AppendFormat("select Top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where IsDel={4}{2}{3}", paras);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0)
-                    strSql.AppendFormat("select top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where GameTypeID<(select min(GameTypeID) from (select top {1} GameTypeID from obsalia_GameType where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", paras);
-                else
-                    strSql.AppendFormat("select top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where GameTypeID>(select max(GameTypeID) from (select top {1} GameTypeID from obsalia_GameType where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", paras);
+                strSql.AppendFormat("select top {0} [classname],[Num],[OrderID],[classMsg],[IsDel],[AddDate],[classDir],[GameTypeID] from obsalia_GameType where GameTypeID not in(select top {1} GameTypeID from obsalia_GameType where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", paras);
             }
             return DbHelper.ExecuteDateTable(strSql.ToString());
         }

@@ -38,7 +38,7 @@ namespace Obsalia.DataHelper
 			parameters[10].Value = model.IsDel;
 			parameters[11].Value = model.GuestBookID;
 			if(b)
-			DbHelper.ExecuteSql("insert into obsalia_GuestBook([yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel]) values(@yn,@UserID,@UserName,@AddIP,@Title,@Content,@AddTime,@ReContent,@ReTime,@ReUser,@IsDel)", parameters);
+			model.GuestBookID = Convert.ToInt32(DbHelper.ExecuteScalar("insert into obsalia_GuestBook([yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel]) values(@yn,@UserID,@UserName,@AddIP,@Title,@Content,@AddTime,@ReContent,@ReTime,@ReUser,@IsDel);select SCOPE_IDENTITY()", parameters));
 			else
 			DbHelper.ExecuteSql("update obsalia_GuestBook set [yn]=@yn,[UserID]=@UserID,[UserName]=@UserName,[AddIP]=@AddIP,[Title]=@Title,[Content]=@Content,[AddTime]=@AddTime,[ReContent]=@ReContent,[ReTime]=@ReTime,[ReUser]=@ReUser,[IsDel]=@IsDel where [GuestBookID]=@GuestBookID", parameters);
 			return model.GuestBookID;
@@ -80,7 +80,7 @@ namespace Obsalia.DataHelper
 		}
         public int UpDateGuestBook(string strvalue, string ziduan, object id)
         {
-            return DbHelper.ExecuteSql(String.Format("update obsalia_GuestBook set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(String.Format("update obsalia_GuestBook set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
         }
 		public M_GuestBook GetModel(int id)
 		{
@@ -219,10 +219,7 @@ namespace Obsalia.DataHelper
 			}
 			else
 			{
-				if (orderid.ToLower().LastIndexOf("desc")>0)
-				sbsql.AppendFormat("select top {0} [yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel],[GuestBookID] from obsalia_GuestBook where GuestBookID<(select min(GuestBookID) from (select top {1} GuestBookID from obsalia_GuestBook where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",str);
-				else
-				sbsql.AppendFormat("select top {0} [yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel],[GuestBookID] from obsalia_GuestBook where GuestBookID>(select max(GuestBookID) from (select top {1} GuestBookID from obsalia_GuestBook where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",str);
+				sbsql.AppendFormat("select top {0} [yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel],[GuestBookID] from obsalia_GuestBook where GuestBookID not in(select top {1} GuestBookID from obsalia_GuestBook where IsDel={4}{2}{3}) and IsDel={4}{2}{3}",str);
 			}
 	        return DbHelper.ExecuteReader(sbsql.ToString());
 			} 
@@ -244,10 +241,7 @@ namespace Obsalia.DataHelper
 				}
 				else
 				{
-					if (orderid.ToLower().LastIndexOf("desc") > 0)
-						sbsql.AppendFormat("select top {0} [yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel],[GuestBookID] from obsalia_GuestBook where GuestBookID<(select min(GuestBookID) from (select top {1} GuestBookID from obsalia_GuestBook where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", str);
-					else
-					   sbsql.AppendFormat("select top {0} [yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel],[GuestBookID] from obsalia_GuestBook where GuestBookID>(select max(GuestBookID) from (select top {1} GuestBookID from obsalia_GuestBook where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", str);
+					sbsql.AppendFormat("select top {0} [yn],[UserID],[UserName],[AddIP],[Title],[Content],[AddTime],[ReContent],[ReTime],[ReUser],[IsDel],[GuestBookID] from obsalia_GuestBook where GuestBookID not in(select top {1} GuestBookID from obsalia_GuestBook where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", str);
 				}
 				
 	            return DbHelper.ExecuteDateTable(sbsql.ToString());

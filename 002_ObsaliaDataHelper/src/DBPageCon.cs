@@ -56,8 +56,8 @@ namespace Obsalia.DataHelper
 
 			if(b)
 			{
-				string strsql="insert into obsalia_PageCon([Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID]) values(@Title,@TitleColor,@Author,@AuthorID,@Keywords,@description,@Content,@UserGroup,@Hits,@HtmlUrl,@OnlyTemp,@TemplateUrl,@AddIP,@AddDate,@IsDel,@ClassID)";
-				DbHelper.ExecuteSql(strsql, parameters);
+				string strsql="insert into obsalia_PageCon([Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID]) values(@Title,@TitleColor,@Author,@AuthorID,@Keywords,@description,@Content,@UserGroup,@Hits,@HtmlUrl,@OnlyTemp,@TemplateUrl,@AddIP,@AddDate,@IsDel,@ClassID);select SCOPE_IDENTITY()";
+				model.PageConID = Convert.ToInt32(DbHelper.ExecuteScalar(strsql, parameters));
 			}
 			else
 			{
@@ -107,7 +107,7 @@ namespace Obsalia.DataHelper
 		/// </summary>
 		public int UpDatePageCon(string strvalue, string ziduan, object id)
 		{
-			return DbHelper.ExecuteSql(string.Format("update obsalia_PageCon set {0} where {1}={2}", strvalue, ziduan, id));
+			return DbHelper.ExecuteSql(string.Format("update obsalia_PageCon set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
 		}
 		/// <summary>
 		/// 得到一个对象实体
@@ -311,10 +311,7 @@ namespace Obsalia.DataHelper
 				strSql.AppendFormat("select Top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where IsDel={4}{2}{3}", value);
 			else
 			{
-				if (orderid.ToLower().LastIndexOf("desc") > 0)
-					strSql.AppendFormat("select top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where PageConID<(select min(PageConID) from (select top {1} PageConID from obsalia_PageCon where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", value);
-				else
-					strSql.AppendFormat("select top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where PageConID>(select max(PageConID) from (select top {1} PageConID from obsalia_PageCon where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", value);
+				strSql.AppendFormat("select top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where PageConID not in(select top {1} PageConID from obsalia_PageCon where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", value);
 			}
 			return DbHelper.ExecuteReader(strSql.ToString());
 		}
@@ -329,10 +326,7 @@ namespace Obsalia.DataHelper
 				strSql.AppendFormat("select Top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where IsDel={4}{2}{3}", value);
 			else
 			{
-				if (orderid.ToLower().LastIndexOf("desc") > 0)
-					strSql.AppendFormat("select top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where PageConID<(select min(PageConID) from (select top {1} PageConID from obsalia_PageCon where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", value);
-				else
-					strSql.AppendFormat("select top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where PageConID>(select max(PageConID) from (select top {1} PageConID from obsalia_PageCon where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", value);
+				strSql.AppendFormat("select top {0} [Title],[TitleColor],[Author],[AuthorID],[Keywords],[description],[Content],[UserGroup],[Hits],[HtmlUrl],[OnlyTemp],[TemplateUrl],[AddIP],[AddDate],[IsDel],[ClassID],[PageConID] from obsalia_PageCon where PageConID not in(select top {1} PageConID from obsalia_PageCon where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", value);
 
 			}
 			
@@ -415,7 +409,7 @@ namespace Obsalia.DataHelper
 						list.Add(n.ToString());
 				}
 			}
-			return string.Join(",", list.ToArray());
+			return list.Count > 0 ? string.Join(",", list.ToArray()) : "0";
 		}
 	}
 }

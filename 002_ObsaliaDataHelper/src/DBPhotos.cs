@@ -111,7 +111,7 @@ namespace Obsalia.DataHelper
         /// </summary>
         public int UpDatePhotos(string strvalue, string ziduan, object id)
         {
-            return DbHelper.ExecuteSql(string.Format("update obsalia_Photos set {0} where {1}={2}",strvalue,ziduan,id));
+            return DbHelper.ExecuteSql(string.Format("update obsalia_Photos set {0} where {1}=@id",strvalue,ziduan), new SqlParameter("@id", id));
         }
 		/// <summary>
 		/// 得到一个对象实体
@@ -265,8 +265,7 @@ namespace Obsalia.DataHelper
             if (curpage == 1) strSql.AppendFormat("select Top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where IsDel={4}{2}{3}", skBuild);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc")>0) strSql.AppendFormat("select top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where PhotosID<(select min(PhotosID) from (select top {1} PhotosID from obsalia_Photos where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", skBuild);
-                else strSql.AppendFormat("select top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where PhotosID>(select max(PhotosID) from (select top {1} PhotosID from obsalia_Photos where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", skBuild);
+                strSql.AppendFormat("select top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where PhotosID not in(select top {1} PhotosID from obsalia_Photos where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", skBuild);
             }           
             return DbHelper.ExecuteReader(strSql.ToString());
         }
@@ -281,8 +280,7 @@ namespace Obsalia.DataHelper
             if (curpage == 1) strSql.AppendFormat("select Top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where IsDel={4}{2}{3}", skBuild);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0) strSql.AppendFormat("select top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where PhotosID<(select min(PhotosID) from (select top {1} PhotosID from obsalia_Photos where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", skBuild);
-                else strSql.AppendFormat("select top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where PhotosID>(select max(PhotosID) from (select top {1} PhotosID from obsalia_Photos where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", skBuild);
+                strSql.AppendFormat("select top {0} [UserID],[UserName],[FileSize],[Title],[FileMsg],[FileName],[FileNo],[FileType],[FileClass],[FileClassName],[ChannelID],[UploadDate],[Hits],[IsLock],[LockPWD],[IsAuditing],[IsDel],[PhotosID] from obsalia_Photos where PhotosID not in(select top {1} PhotosID from obsalia_Photos where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", skBuild);
             }
             return DbHelper.ExecuteDateTable(strSql.ToString());
         }

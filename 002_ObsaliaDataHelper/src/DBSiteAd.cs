@@ -38,8 +38,8 @@ namespace Obsalia.DataHelper
 
 			if(b)
 			{
-				string strsql="insert into obsalia_SiteAd([AdTitle],[FileName],[AdType],[AdContent],[IsDel],[AdClass]) values(@AdTitle,@FileName,@AdType,@AdContent,@IsDel,@AdClass)";
-				DbHelper.ExecuteSql(strsql, parameters);
+				string strsql="insert into obsalia_SiteAd([AdTitle],[FileName],[AdType],[AdContent],[IsDel],[AdClass]) values(@AdTitle,@FileName,@AdType,@AdContent,@IsDel,@AdClass);select SCOPE_IDENTITY()";
+				model.SiteAdID = Convert.ToInt32(DbHelper.ExecuteScalar(strsql, parameters));
 			}
 			else
 			{
@@ -54,18 +54,20 @@ namespace Obsalia.DataHelper
 		public int UpDateSiteAd(List<string>[] StrValue , int ID)
 		{			
 			StringBuilder strSql=new StringBuilder();		
+			SqlParameter[] parameters = new SqlParameter[StrValue.Length];
 			strSql.Append("update obsalia_SiteAd set ");
 			for (int i = 0; i < StrValue.Length; i++)
 			{
 				strSql.Append(StrValue[i][0].ToString());
 				strSql.Append(" = ");
-				strSql.Append(StrValue[i][1].ToString());
+				strSql.Append("@Value" + i);
+				parameters[i] = new SqlParameter("@Value" + i, StrValue[i][1]);
 				if (i < StrValue.Length-1)
 					strSql.Append(",");
 			}
 			strSql.Append(" where SiteAdID=");
 			strSql.Append(ID.ToString());
-			return DbHelper.ExecuteSql(strSql.ToString());
+			return DbHelper.ExecuteSql(strSql.ToString(), parameters);
 		}
 		/// <summary>
 		/// 得到一个对象实体
@@ -149,7 +151,7 @@ namespace Obsalia.DataHelper
 				strSql.AppendFormat("select Top {0} [AdTitle],[FileName],[AdType],[AdContent],[IsDel],[AdClass],[AdDate],[SiteAdID] from obsalia_SiteAd where IsDel={4}{2}{3}", value);
 			else
 			{
-				strSql.AppendFormat("select top {0} [AdTitle],[FileName],[AdType],[AdContent],[IsDel],[AdClass],[AdDate],[SiteAdID] from obsalia_SiteAd where SiteAdID<(select min(SiteAdID) from (select top {1} SiteAdID from obsalia_SiteAd where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", value);
+				strSql.AppendFormat("select top {0} [AdTitle],[FileName],[AdType],[AdContent],[IsDel],[AdClass],[AdDate],[SiteAdID] from obsalia_SiteAd where SiteAdID not in(select top {1} SiteAdID from obsalia_SiteAd where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", value);
 			}
 			return DbHelper.ExecuteReader(strSql.ToString());
 		}
@@ -206,7 +208,7 @@ namespace Obsalia.DataHelper
 						list.Add(n.ToString());
 				}
 			}
-			return string.Join(",", list.ToArray());
+			return list.Count > 0 ? string.Join(",", list.ToArray()) : "0";
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace Obsalia.DataHelper
 		/// </summary>
 		public int UpDateSiteConfig(string strvalue, string ziduan, object id)
 		{
-			return DbHelper.ExecuteSql(string.Format("update obsalia_SiteConfig set {0} where {1}={2}", strvalue, ziduan, id));
+			return DbHelper.ExecuteSql(string.Format("update obsalia_SiteConfig set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -49,7 +49,7 @@ namespace Obsalia.DataHelper
 			parameters[13].Value = model.All;
 			parameters[14].Value = model.eidtDate;
 			parameters[15].Value = model.TempID;
-			if (b) { DbHelper.ExecuteSql("insert into obsalia_Temp([TempName],[Explain],[TempMode],[Home],[Lists],[List],[CList],[GLists],[GList],[SList],[SLists],[Content],[Contents],[All],[eidtDate]) values(@TempName,@Explain,@TempMode,@Home,@Lists,@List,@CList,@GLists,@GList,@SList,@SLists,@Content,@Contents,@All,@eidtDate)", parameters); }
+			if (b) { model.TempID = Convert.ToInt32(DbHelper.ExecuteScalar("insert into obsalia_Temp([TempName],[Explain],[TempMode],[Home],[Lists],[List],[CList],[GLists],[GList],[SList],[SLists],[Content],[Contents],[All],[eidtDate]) values(@TempName,@Explain,@TempMode,@Home,@Lists,@List,@CList,@GLists,@GList,@SList,@SLists,@Content,@Contents,@All,@eidtDate);select SCOPE_IDENTITY()", parameters)); }
             else { DbHelper.ExecuteSql("update obsalia_Temp set [TempName]=@TempName,[Explain]=@Explain,[TempMode]=@TempMode,[Home]=@Home,[Lists]=@Lists,[List]=@List,[CList]=@CList,[GLists]=@GLists,[GList]=@GList,[SList]=@SList,[SLists]=@SLists,[Content]=@Content,[Contents]=@Contents,[All]=@All,[eidtDate]=@eidtDate where [TempID]=@TempID", parameters); }
             return model.TempID;
         }
@@ -61,17 +61,19 @@ namespace Obsalia.DataHelper
         public int UpDateTemp(List<string>[] StrValue, int ID)
         {
             StringBuilder strSql = new StringBuilder();
+            SqlParameter[] parameters = new SqlParameter[StrValue.Length];
             strSql.Append("update obsalia_Temp set ");
             for (int i = 0; i < StrValue.Length; i++)
             {
                 strSql.Append(StrValue[i][0].ToString());
                 strSql.Append(" = ");
-                strSql.Append(StrValue[i][1].ToString());
+                strSql.Append("@Value" + i);
+                parameters[i] = new SqlParameter("@Value" + i, StrValue[i][1]);
                 if (i < StrValue.Length - 1) strSql.Append(",");
             }
             strSql.Append(" where TempID=");
             strSql.Append(ID.ToString());
-            return DbHelper.ExecuteSql(strSql.ToString());
+            return DbHelper.ExecuteSql(strSql.ToString(), parameters);
         }
 
 		/// <summary>
@@ -188,7 +190,7 @@ namespace Obsalia.DataHelper
             if (curpage == 1) strSql.AppendFormat("select Top {0} [TempName],[Explain],[TempMode],[Home],[Lists],[List],[CList],[GLists],[GList],[SList],[SLists],[Content],[Contents],[All],[addDate],[eidtDate],[TempID] from obsalia_Temp where IsDel={4}{2}{3}", p);	
             else
             {
-                strSql.AppendFormat("select top {0} [TempName],[Explain],[TempMode],[Home],[Lists],[List],[CList],[GLists],[GList],[SList],[SLists],[Content],[Contents],[All],[addDate],[eidtDate],[TempID] from obsalia_Temp where TempID<(select min(TempID) from (select top {1} TempID from obsalia_Temp where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", p);
+                strSql.AppendFormat("select top {0} [TempName],[Explain],[TempMode],[Home],[Lists],[List],[CList],[GLists],[GList],[SList],[SLists],[Content],[Contents],[All],[addDate],[eidtDate],[TempID] from obsalia_Temp where TempID not in(select top {1} TempID from obsalia_Temp where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", p);
             }
             return DbHelper.ExecuteReader(strSql.ToString());
         }
@@ -199,7 +201,7 @@ namespace Obsalia.DataHelper
         /// </summary>
         public int GetCount(int ID, string where)
         {
-            string strSql = "select count(TempID) from obsalia_Temp where IsDel=0 and TempID=" + ID + where;
+            string strSql = "select count(TempID) from obsalia_Temp where IsDel=0" + where;
             object obj = DbHelper.ExecuteScalar(strSql);
             if (obj == DBNull.Value) { return 0; }
             else { return Convert.ToInt32(obj); }
@@ -210,7 +212,7 @@ namespace Obsalia.DataHelper
         /// </summary>
         public Object GetValue(string name, string where)
         {
-            object obj = DbHelper.ExecuteScalar("select " + name + " from obsalia_Temp where TempID=" + where);
+            object obj = DbHelper.ExecuteScalar("select " + name + " from obsalia_Temp where TempID=@where", new SqlParameter("@where", where));
             if (obj != DBNull.Value) { return obj; }
             else { return "";  }
         }

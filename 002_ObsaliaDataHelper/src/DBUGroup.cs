@@ -33,7 +33,7 @@ namespace Obsalia.DataHelper
 			parameters[5].Value = model.IsDel;
 			parameters[6].Value = model.GroupMsg;
 			parameters[7].Value = model.UGroupID;
-			if (b) { DbHelper.ExecuteSql("insert into obsalia_UGroup([GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg]) values(@GroupName,@PayMoneys,@GiveMoney,@GiveDate,@AddDate,@IsDel,@GroupMsg)", parameters); }
+			if (b) { model.UGroupID = Convert.ToInt32(DbHelper.ExecuteScalar("insert into obsalia_UGroup([GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg]) values(@GroupName,@PayMoneys,@GiveMoney,@GiveDate,@AddDate,@IsDel,@GroupMsg);select SCOPE_IDENTITY()", parameters)); }
             else { DbHelper.ExecuteSql("update obsalia_UGroup set [GroupName]=@GroupName,[PayMoneys]=@PayMoneys,[GiveMoney]=@GiveMoney,[GiveDate]=@GiveDate,[AddDate]=@AddDate,[IsDel]=@IsDel,[GroupMsg]=@GroupMsg where [UGroupID]=@UGroupID", parameters); }
             return model.UGroupID;
         }
@@ -82,7 +82,7 @@ namespace Obsalia.DataHelper
 		/// </summary>
 		public int UpDateUGroup(string strvalue, string ziduan, object id)
 		{
-			return DbHelper.ExecuteSql(string.Format("update obsalia_UGroup set {0} where {1}={2}", strvalue, ziduan, id));
+			return DbHelper.ExecuteSql(string.Format("update obsalia_UGroup set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
 		}
 
 
@@ -246,10 +246,7 @@ namespace Obsalia.DataHelper
             if (curpage == 1) strSql.AppendFormat("select Top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where IsDel={4}{2}{3}", p);	
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0)
-                    strSql.AppendFormat("select top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where UGroupID<(select min(UGroupID) from (select top {1} UGroupID from obsalia_UGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", p);
-                else
-                    strSql.AppendFormat("select top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where UGroupID>(select max(UGroupID) from (select top {1} UGroupID from obsalia_UGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", p);
+                strSql.AppendFormat("select top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where UGroupID not in(select top {1} UGroupID from obsalia_UGroup where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", p);
             }
             return DbHelper.ExecuteReader(strSql.ToString());
         }
@@ -263,10 +260,7 @@ namespace Obsalia.DataHelper
             if (curpage == 1) strSql.AppendFormat("select Top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where IsDel={4}{2}{3}", p);
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0)
-                    strSql.AppendFormat("select top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where UGroupID<(select min(UGroupID) from (select top {1} UGroupID from obsalia_UGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", p);
-                else
-                    strSql.AppendFormat("select top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where UGroupID>(select max(UGroupID) from (select top {1} UGroupID from obsalia_UGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", p);
+                strSql.AppendFormat("select top {0} [GroupName],[PayMoneys],[GiveMoney],[GiveDate],[AddDate],[IsDel],[GroupMsg],[UGroupID] from obsalia_UGroup where UGroupID not in(select top {1} UGroupID from obsalia_UGroup where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", p);
             }
             return DbHelper.ExecuteDateTable(strSql.ToString());
         }

@@ -265,7 +265,7 @@ namespace Obsalia.DataHelper
 
         public int UpDateUser(string strvalue, string ziduan, object id)
         {
-            return DbHelper.ExecuteSql(String.Format("update obsalia_User set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(String.Format("update obsalia_User set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
         }
 
         #region 读操作
@@ -745,99 +745,48 @@ namespace Obsalia.DataHelper
                 return DbHelper.ExecuteReader(strSql.ToString());
             }
 
-            if (orderid.ToLower().LastIndexOf("desc") > 0)
-            {
-                //降序
-                strSql.AppendFormat("select top {0} "
+            strSql.AppendFormat("select top {0} "
 
-                                + "[UserName],"
-                                + "[Password],"
-                                + "[Email],"
-                                + "[Question],"
-                                + "[Answer],"
-                                + "[BirthDay],"
-                                + "[RealName],"
-                                + "[Sex],"
-                                + "[ShopName],"
-                                + "[Site],"
-                                + "[QQ],"
-                                + "[phone],"
-                                + "[Message],"
-                                + "[ZipCode],"
-                                + "[Msn],"
-                                + "[Alipay],"
-                                + "[UserGroup],"
-                                + "[uMoney],"
-                                + "[Integral],"
-                                + "[Lock],"
-                                + "[LastIP],"
-                                + "[LoginNum],"
-                                + "[LoginDate],"
-                                + "[province],"
-                                + "[city],"
-                                + "[Address],"
-                                + "[FUserID],"
-                                + "[zMoney],"
-                                + "[UGroup],"
-                                + "[IsEmail],"
-                                + "[StartDate],"
-                                + "[OverDate],"
-                                + "[VIPGroup],"
-                                + "[nickname],"
-                                + "[GroupName],"
-                                + "[GroupPic],"
-                                + "[IsDel],"
-                                 + "[UserID]"
-                                 + " from obsalia_User where UserID<(select min(UserID) from (select top {1} UserID from obsalia_User where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", Par);
-                return DbHelper.ExecuteReader(strSql.ToString());
-            }
-            else
-            {
-                //升序
-                strSql.AppendFormat("select top {0} "
-
-                                + "[UserName],"
-                                + "[Password],"
-                                + "[Email],"
-                                + "[Question],"
-                                + "[Answer],"
-                                + "[BirthDay],"
-                                + "[RealName],"
-                                + "[Sex],"
-                                + "[ShopName],"
-                                + "[Site],"
-                                + "[QQ],"
-                                + "[phone],"
-                                + "[Message],"
-                                + "[ZipCode],"
-                                + "[Msn],"
-                                + "[Alipay],"
-                                + "[UserGroup],"
-                                + "[uMoney],"
-                                + "[Integral],"
-                                + "[Lock],"
-                                + "[LastIP],"
-                                + "[LoginNum],"
-                                + "[LoginDate],"
-                                + "[province],"
-                                + "[city],"
-                                + "[Address],"
-                                + "[FUserID],"
-                                + "[zMoney],"
-                                + "[UGroup],"
-                                + "[IsEmail],"
-                                + "[StartDate],"
-                                + "[OverDate],"
-                                + "[VIPGroup],"
-                                + "[nickname],"
-                                + "[GroupName],"
-                                + "[GroupPic],"
-                                + "[IsDel],"
-                                 + "[UserID]"
-
-                                         + " from obsalia_User where UserID>(select max(UserID) from (select top {1} UserID from obsalia_User where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", Par);
-                return DbHelper.ExecuteReader(strSql.ToString());
-            }
+                            + "[UserName],"
+                            + "[Password],"
+                            + "[Email],"
+                            + "[Question],"
+                            + "[Answer],"
+                            + "[BirthDay],"
+                            + "[RealName],"
+                            + "[Sex],"
+                            + "[ShopName],"
+                            + "[Site],"
+                            + "[QQ],"
+                            + "[phone],"
+                            + "[Message],"
+                            + "[ZipCode],"
+                            + "[Msn],"
+                            + "[Alipay],"
+                            + "[UserGroup],"
+                            + "[uMoney],"
+                            + "[Integral],"
+                            + "[Lock],"
+                            + "[LastIP],"
+                            + "[LoginNum],"
+                            + "[LoginDate],"
+                            + "[province],"
+                            + "[city],"
+                            + "[Address],"
+                            + "[FUserID],"
+                            + "[zMoney],"
+                            + "[UGroup],"
+                            + "[IsEmail],"
+                            + "[StartDate],"
+                            + "[OverDate],"
+                            + "[VIPGroup],"
+                            + "[nickname],"
+                            + "[GroupName],"
+                            + "[GroupPic],"
+                            + "[IsDel],"
+                             + "[UserID]"
+                             + " from obsalia_User where UserID not in(select top {1} UserID from obsalia_User where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", Par);
+            return DbHelper.ExecuteReader(strSql.ToString());
 
         }
 
@@ -908,99 +857,48 @@ namespace Obsalia.DataHelper
                 return DbHelper.ExecuteDateTable(strSql.ToString());
             }
 
-            if (orderid.ToLower().LastIndexOf("desc") > 0)
-            {
-                //降序
-                strSql.AppendFormat("select top {0} "
+            strSql.AppendFormat("select top {0} "
 
-                                + "[UserName],"
-                                + "[Password],"
-                                + "[Email],"
-                                + "[Question],"
-                                + "[Answer],"
-                                + "[BirthDay],"
-                                + "[RealName],"
-                                + "[Sex],"
-                                + "[ShopName],"
-                                + "[Site],"
-                                + "[QQ],"
-                                + "[phone],"
-                                + "[Message],"
-                                + "[ZipCode],"
-                                + "[Msn],"
-                                + "[Alipay],"
-                                + "[UserGroup],"
-                                + "[uMoney],"
-                                + "[Integral],"
-                                + "[Lock],"
-                                + "[LastIP],"
-                                + "[LoginNum],"
-                                + "[LoginDate],"
-                                + "[province],"
-                                + "[city],"
-                                + "[Address],"
-                                + "[FUserID],"
-                                + "[zMoney],"
-                                + "[UGroup],"
-                                + "[IsEmail],"
-                                + "[StartDate],"
-                                + "[OverDate],"
-                                + "[VIPGroup],"
-                                + "[nickname],"
-                                + "[GroupName],"
-                                + "[GroupPic],"
-                                + "[IsDel],"
-                                 + "[UserID]"
-                                 + " from obsalia_User where UserID<(select min(UserID) from (select top {1} UserID from obsalia_User where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", Par);
-                return DbHelper.ExecuteDateTable(strSql.ToString());
-            }
-            else
-            {
-                //升序
-                strSql.AppendFormat("select top {0} "
-
-                                + "[UserName],"
-                                + "[Password],"
-                                + "[Email],"
-                                + "[Question],"
-                                + "[Answer],"
-                                + "[BirthDay],"
-                                + "[RealName],"
-                                + "[Sex],"
-                                + "[ShopName],"
-                                + "[Site],"
-                                + "[QQ],"
-                                + "[phone],"
-                                + "[Message],"
-                                + "[ZipCode],"
-                                + "[Msn],"
-                                + "[Alipay],"
-                                + "[UserGroup],"
-                                + "[uMoney],"
-                                + "[Integral],"
-                                + "[Lock],"
-                                + "[LastIP],"
-                                + "[LoginNum],"
-                                + "[LoginDate],"
-                                + "[province],"
-                                + "[city],"
-                                + "[Address],"
-                                + "[FUserID],"
-                                + "[zMoney],"
-                                + "[UGroup],"
-                                + "[IsEmail],"
-                                + "[StartDate],"
-                                + "[OverDate],"
-                                + "[VIPGroup],"
-                                + "[nickname],"
-                                + "[GroupName],"
-                                + "[GroupPic],"
-                                + "[IsDel],"
-                                 + "[UserID]"
-
-                                         + " from obsalia_User where UserID>(select max(UserID) from (select top {1} UserID from obsalia_User where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", Par);
-                return DbHelper.ExecuteDateTable(strSql.ToString());
-            }
+                            + "[UserName],"
+                            + "[Password],"
+                            + "[Email],"
+                            + "[Question],"
+                            + "[Answer],"
+                            + "[BirthDay],"
+                            + "[RealName],"
+                            + "[Sex],"
+                            + "[ShopName],"
+                            + "[Site],"
+                            + "[QQ],"
+                            + "[phone],"
+                            + "[Message],"
+                            + "[ZipCode],"
+                            + "[Msn],"
+                            + "[Alipay],"
+                            + "[UserGroup],"
+                            + "[uMoney],"
+                            + "[Integral],"
+                            + "[Lock],"
+                            + "[LastIP],"
+                            + "[LoginNum],"
+                            + "[LoginDate],"
+                            + "[province],"
+                            + "[city],"
+                            + "[Address],"
+                            + "[FUserID],"
+                            + "[zMoney],"
+                            + "[UGroup],"
+                            + "[IsEmail],"
+                            + "[StartDate],"
+                            + "[OverDate],"
+                            + "[VIPGroup],"
+                            + "[nickname],"
+                            + "[GroupName],"
+                            + "[GroupPic],"
+                            + "[IsDel],"
+                             + "[UserID]"
+                             + " from obsalia_User where UserID not in(select top {1} UserID from obsalia_User where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", Par);
+            return DbHelper.ExecuteDateTable(strSql.ToString());
 
         }
         #region 公共方法
@@ -1067,7 +965,7 @@ namespace Obsalia.DataHelper
                         list.Add(n.ToString());
                 }
             }
-            return string.Join(",", list.ToArray());
+            return list.Count > 0 ? string.Join(",", list.ToArray()) : "0";
         }
         #endregion
         /// <summary>

@@ -107,7 +107,7 @@ namespace Obsalia.DataHelper
         /// <returns></returns>
         public int UpDateUserGroup(string strvalue,string ziduan,object id)
         {
-            return DbHelper.ExecuteSql(string.Format("update obsalia_UserGroup set {0} where {1}={2}",strvalue,ziduan,id));
+            return DbHelper.ExecuteSql(string.Format("update obsalia_UserGroup set {0} where {1}=@id",strvalue,ziduan), new SqlParameter("@id", id));
         }
 		#endregion  UpdateEnd
 
@@ -264,7 +264,7 @@ namespace Obsalia.DataHelper
                         list.Add(n.ToString());
                 }
             }
-            return string.Join(",", list.ToArray());
+            return list.Count > 0 ? string.Join(",", list.ToArray()) : "0";
         }
 		#endregion   DelModelEnd
 
@@ -289,14 +289,7 @@ namespace Obsalia.DataHelper
             }
             else
             {
-                if(orderid.ToLower().LastIndexOf("desc")>0)
-                {
-                strSql.AppendFormat("select top {0} [GroupName],[GroupGrades],[GroupSet],[GroupPic],[IsDel],[eidtDate],[addDate],[UserGroupID] from obsalia_UserGroup where UserGroupID<(select min(UserGroupID) from (select top {1} UserGroupID from obsalia_UserGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",str);
-                }
-                else
-                {
-                strSql.AppendFormat("select top {0} [GroupName],[GroupGrades],[GroupSet],[GroupPic],[IsDel],[eidtDate],[addDate],[UserGroupID] from obsalia_UserGroup where UserGroupID>(select max(UserGroupID) from (select top {1} UserGroupID from obsalia_UserGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",str);
-                }
+                strSql.AppendFormat("select top {0} [GroupName],[GroupGrades],[GroupSet],[GroupPic],[IsDel],[eidtDate],[addDate],[UserGroupID] from obsalia_UserGroup where UserGroupID not in(select top {1} UserGroupID from obsalia_UserGroup where IsDel={4}{2}{3}) and IsDel={4}{2}{3}",str);
             }
 			return DbHelper.ExecuteReader(strSql.ToString()); 
 		}
@@ -320,14 +313,7 @@ namespace Obsalia.DataHelper
             }
             else
             {
-                if (orderid.ToLower().LastIndexOf("desc") > 0)
-                {
-                    strSql.AppendFormat("select top {0} [GroupName],[GroupGrades],[GroupSet],[GroupPic],[IsDel],[eidtDate],[addDate],[UserGroupID] from obsalia_UserGroup where UserGroupID<(select min(UserGroupID) from (select top {1} UserGroupID from obsalia_UserGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", str);
-                }
-                else
-                {
-                    strSql.AppendFormat("select top {0} [GroupName],[GroupGrades],[GroupSet],[GroupPic],[IsDel],[eidtDate],[addDate],[UserGroupID] from obsalia_UserGroup where UserGroupID>(select max(UserGroupID) from (select top {1} UserGroupID from obsalia_UserGroup where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", str);
-                }
+                strSql.AppendFormat("select top {0} [GroupName],[GroupGrades],[GroupSet],[GroupPic],[IsDel],[eidtDate],[addDate],[UserGroupID] from obsalia_UserGroup where UserGroupID not in(select top {1} UserGroupID from obsalia_UserGroup where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", str);
             }
             return DbHelper.ExecuteDateTable(strSql.ToString());
         }

@@ -121,7 +121,7 @@ namespace Obsalia.DataHelper
 			parameters[50].Value = model.GroupPic;
 			parameters[51].Value = model.UserInfoID;
 			if (b == true)
-			DbHelper.ExecuteSql("insert into obsalia_UserInfo([UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,Nianling,GroupID,GroupName,GroupPic) values(@UserID,@realName,@sex,@MinZu,@Jiguan,@ShengRi,@ShenGao,@XueLi,@ZhuanYe,@phone,@qq,@ShenFenZheng,@DanWei,@Zhiwu,@NianShouru,@XingQu,@JiaTing,@NowZhuzhi,@HunYin,@Son,@girl,@JiaoHui,@IsShouxi,@ShouxiDate,@family,@Message,@Xiangmao,@Xingge,@PingJia,@HunlianGuan,@Aiqing,@oNianling,@oShenGao,@oShencai,@oXiangmao,@oXueli,@oZhiye,@oDiqu,@oFangche,@oShouru,@oXingge,@oAihao,@oOther,@IsDel,@Tizhong,@BodyZt,@UserName,@NianLing,@GroupID,@GroupName,@GroupPic)",parameters);
+			model.UserInfoID = Convert.ToInt32(DbHelper.ExecuteScalar("insert into obsalia_UserInfo([UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,Nianling,GroupID,GroupName,GroupPic) values(@UserID,@realName,@sex,@MinZu,@Jiguan,@ShengRi,@ShenGao,@XueLi,@ZhuanYe,@phone,@qq,@ShenFenZheng,@DanWei,@Zhiwu,@NianShouru,@XingQu,@JiaTing,@NowZhuzhi,@HunYin,@Son,@girl,@JiaoHui,@IsShouxi,@ShouxiDate,@family,@Message,@Xiangmao,@Xingge,@PingJia,@HunlianGuan,@Aiqing,@oNianling,@oShenGao,@oShencai,@oXiangmao,@oXueli,@oZhiye,@oDiqu,@oFangche,@oShouru,@oXingge,@oAihao,@oOther,@IsDel,@Tizhong,@BodyZt,@UserName,@NianLing,@GroupID,@GroupName,@GroupPic);select SCOPE_IDENTITY()",parameters));
 		else
 				DbHelper.ExecuteSql("update obsalia_UserInfo set [realName]=@realName,[sex]=@sex,[MinZu]=@MinZu,[Jiguan]=@Jiguan,[ShengRi]=@ShengRi,[ShenGao]=@ShenGao,[XueLi]=@XueLi,[ZhuanYe]=@ZhuanYe,[phone]=@phone,[qq]=@qq,[ShenFenZheng]=@ShenFenZheng,[DanWei]=@DanWei,[Zhiwu]=@Zhiwu,[NianShouru]=@NianShouru,[XingQu]=@XingQu,[JiaTing]=@JiaTing,[NowZhuzhi]=@NowZhuzhi,[HunYin]=@HunYin,[Son]=@Son,[girl]=@girl,[JiaoHui]=@JiaoHui,[IsShouxi]=@IsShouxi,[ShouxiDate]=@ShouxiDate,[family]=@family,[Message]=@Message,[Xiangmao]=@Xiangmao,[Xingge]=@Xingge,[PingJia]=@PingJia,[HunlianGuan]=@HunlianGuan,[Aiqing]=@Aiqing,[oNianling]=@oNianling,[oShenGao]=@oShenGao,[oShencai]=@oShencai,[oXiangmao]=@oXiangmao,[oXueli]=@oXueli,[oZhiye]=@oZhiye,[oDiqu]=@oDiqu,[oFangche]=@oFangche,[oShouru]=@oShouru,[oXingge]=@oXingge,[oAihao]=@oAihao,[oOther]=@oOther,[IsDel]=@IsDel,[Tizhong]=@Tizhong,[BodyZt]=@BodyZt,UserName=@UserName,NianLing=@NianLing,GroupID=@GroupID,GroupName=@GroupName,GroupPic=@GroupPic where [UserID]=@UserID",parameters);
 				return model.UserInfoID;
@@ -178,12 +178,12 @@ namespace Obsalia.DataHelper
 					names.Append(",");
 				names.Append(name);
 			}
-			return names.ToString();
+			return names.Length > 0 ? names.ToString() : "NULL";
 		}
 
 		public int UpDateUserInfo(string strvalue, string ziduan, object id)
 		{
-			return DbHelper.ExecuteSql(string.Format("update obsalia_UserInfo set {0} where {1}={2}", strvalue, ziduan,id));
+			return DbHelper.ExecuteSql(string.Format("update obsalia_UserInfo set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
 		}
 	
 
@@ -393,6 +393,11 @@ namespace Obsalia.DataHelper
 			model.IsDel=Convert.ToBoolean(dr["IsDel"]);
 			model.Tizhong=Convert.ToInt32(dr["Tizhong"]);
 			model.BodyZt=Convert.ToString(dr["BodyZt"]);
+			model.UserName=Convert.ToString(dr["UserName"]);
+			model.NianLing=DbHelper.ToInt(dr["NianLing"]);
+			model.GroupID=DbHelper.ToInt(dr["GroupID"]);
+			model.GroupName=Convert.ToString(dr["GroupName"]);
+			model.GroupPic=Convert.ToString(dr["GroupPic"]);
 			model.UserInfoID=Convert.ToInt32(dr["UserInfoID"]);
 			return model;
 		}
@@ -446,6 +451,7 @@ namespace Obsalia.DataHelper
 			model.IsDel = Convert.ToBoolean(dr["IsDel"]);
 			model.Tizhong = Convert.ToInt32(dr["Tizhong"]);
 			model.BodyZt = Convert.ToString(dr["BodyZt"]);
+			model.UserName = Convert.ToString(dr["UserName"]);
 			model.UserInfoID = Convert.ToInt32(dr["UserInfoID"]);
 			return model;
 		}
@@ -513,10 +519,7 @@ namespace Obsalia.DataHelper
 				strSql.AppendFormat("select Top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,Nianling,GroupID,GroupName,GroupPic,[UserInfoID] from obsalia_UserInfo where IsDel={4}{2}{3}", temps);
 			else
 			{
-				if (orderid.ToLower().LastIndexOf("desc") > 0)
-					strSql.AppendFormat("select top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,Nianling,GroupID,GroupName,GroupPic,[UserInfoID] from obsalia_UserInfo where UserInfoID<(select min(UserInfoID) from (select top {1} UserInfoID from obsalia_UserInfo where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", temps);
-				else
-					strSql.AppendFormat("select top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,Nianling,GroupID,GroupName,GroupPic,[UserInfoID] from obsalia_UserInfo where UserInfoID>(select max(UserInfoID) from (select top {1} UserInfoID from obsalia_UserInfo where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", temps);
+				strSql.AppendFormat("select top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,Nianling,GroupID,GroupName,GroupPic,[UserInfoID] from obsalia_UserInfo where UserInfoID not in(select top {1} UserInfoID from obsalia_UserInfo where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", temps);
 			}
             return DbHelper.ExecuteReader(strSql.ToString());
 
@@ -533,10 +536,7 @@ namespace Obsalia.DataHelper
 				strSql.AppendFormat("select Top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,[UserInfoID] from obsalia_UserInfo where IsDel={4}{2}{3}", temps);
 			else
 			{
-				if (orderid.ToLower().LastIndexOf("desc") > 0)
-					strSql.AppendFormat("select top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,[UserInfoID] from obsalia_UserInfo where UserInfoID<(select min(UserInfoID) from (select top {1} UserInfoID from obsalia_UserInfo where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", temps);
-				else
-					strSql.AppendFormat("select top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,[UserInfoID] from obsalia_UserInfo where UserInfoID>(select max(UserInfoID) from (select top {1} UserInfoID from obsalia_UserInfo where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}", temps);
+				strSql.AppendFormat("select top {0} [UserID],[realName],[sex],[MinZu],[Jiguan],[ShengRi],[ShenGao],[XueLi],[ZhuanYe],[phone],[qq],[ShenFenZheng],[DanWei],[Zhiwu],[NianShouru],[XingQu],[JiaTing],[NowZhuzhi],[HunYin],[Son],[girl],[JiaoHui],[IsShouxi],[ShouxiDate],[family],[Message],[Xiangmao],[Xingge],[PingJia],[HunlianGuan],[Aiqing],[oNianling],[oShenGao],[oShencai],[oXiangmao],[oXueli],[oZhiye],[oDiqu],[oFangche],[oShouru],[oXingge],[oAihao],[oOther],[IsDel],[Tizhong],[BodyZt],UserName,[UserInfoID] from obsalia_UserInfo where UserInfoID not in(select top {1} UserInfoID from obsalia_UserInfo where IsDel={4}{2}{3}) and IsDel={4}{2}{3}", temps);
 			}
 			return DbHelper.ExecuteDateTable(strSql.ToString());
 		}

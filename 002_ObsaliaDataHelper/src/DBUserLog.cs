@@ -32,7 +32,7 @@ namespace Obsalia.DataHelper
 			parameters[4].Value = model.IsDel;
 			parameters[5].Value = model.UserLogID;
 			if(b)
-				DbHelper.ExecuteSql(@"insert into obsalia_UserLog([UserID],[UserName],[LogMsg],[LogDate],[IsDel]) values(@UserID,@UserName,@LogMsg,@LogDate,@IsDel)", parameters);
+				model.UserLogID = Convert.ToInt32(DbHelper.ExecuteScalar(@"insert into obsalia_UserLog([UserID],[UserName],[LogMsg],[LogDate],[IsDel]) values(@UserID,@UserName,@LogMsg,@LogDate,@IsDel);select SCOPE_IDENTITY()", parameters));
 			else
 				DbHelper.ExecuteSql(@"update obsalia_UserLog set [UserID]=@UserID,[UserName]=@UserName,[LogMsg]=@LogMsg,[LogDate]=@LogDate,[IsDel]=@IsDel where [UserLogID]=@UserLogID", parameters);
             return model.UserLogID;
@@ -59,7 +59,7 @@ namespace Obsalia.DataHelper
 		///</summary>
 		public int UpDateUserLog(string strvalue,string ziduan, object id)
 		{
-            return DbHelper.ExecuteSql(string.Format("update obsalia_UserLog set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(string.Format("update obsalia_UserLog set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
         }
 		///<summary>
 		///通过一个主键值得到其一整条记录
@@ -164,7 +164,7 @@ namespace Obsalia.DataHelper
 				foreach(char ch in ids)
 					if((ch>='0' && ch<='9') || ch==',' || ch=='-' || char.IsWhiteSpace(ch))
 						builder1.Append(ch);
-			return builder1.ToString();
+			return builder1.Length > 0 ? builder1.ToString() : "0";
 		}
 		///<summary>
 		///根据条件删除记录
@@ -192,10 +192,8 @@ namespace Obsalia.DataHelper
             string[] paraList = {pagesize.ToString(),((curpage-1)*pagesize).ToString(),where,orderid,IsDel.ToString()};
 			if(curpage==1)
 				strSql.AppendFormat("select Top {0} [UserID],[UserName],[LogMsg],[LogDate],[IsDel],[UserLogID] from obsalia_UserLog where IsDel={4}{2}{3}",paraList);
-			else if(orderid.ToLower().LastIndexOf("desc")>0)
-				strSql.AppendFormat("select top {0} [UserID],[UserName],[LogMsg],[LogDate],[IsDel],[UserLogID] from obsalia_UserLog where UserLogID<(select min(UserLogID) from (select top {1} UserLogID from obsalia_UserLog where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",paraList);
 			else
-				strSql.AppendFormat("select top {0} [UserID],[UserName],[LogMsg],[LogDate],[IsDel],[UserLogID] from obsalia_UserLog where UserLogID>(select max(UserLogID) from (select top {1} UserLogID from obsalia_UserLog where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",paraList);
+				strSql.AppendFormat("select top {0} [UserID],[UserName],[LogMsg],[LogDate],[IsDel],[UserLogID] from obsalia_UserLog where UserLogID not in(select top {1} UserLogID from obsalia_UserLog where IsDel={4}{2}{3}) and IsDel={4}{2}{3}",paraList);
 			return DbHelper.ExecuteReader(strSql.ToString());
 		}
 		///<summary>

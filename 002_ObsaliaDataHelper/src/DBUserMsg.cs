@@ -42,7 +42,7 @@ namespace Obsalia.DataHelper
 			parameters[9].Value = model.IsRead;
 			parameters[10].Value = model.UserMsgID;
 			if(b)
-				DbHelper.ExecuteSql(@"insert into obsalia_UserMsg([Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead]) values(@Title,@MsgContent,@MsgType,@toUserID,@toUserName,@FromUserName,@FromUserID,@FromDate,@IsDel,@IsRead)", parameters);
+				model.UserMsgID = Convert.ToInt32(DbHelper.ExecuteScalar(@"insert into obsalia_UserMsg([Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead]) values(@Title,@MsgContent,@MsgType,@toUserID,@toUserName,@FromUserName,@FromUserID,@FromDate,@IsDel,@IsRead);select SCOPE_IDENTITY()", parameters));
 			else
 				DbHelper.ExecuteSql(@"update obsalia_UserMsg set [Title]=@Title,[MsgContent]=@MsgContent,[MsgType]=@MsgType,[toUserID]=@toUserID,[toUserName]=@toUserName,[FromUserName]=@FromUserName,[FromUserID]=@FromUserID,[FromDate]=@FromDate,[IsDel]=@IsDel,[IsRead]=@IsRead where [UserMsgID]=@UserMsgID", parameters);
             return model.UserMsgID;
@@ -87,7 +87,7 @@ namespace Obsalia.DataHelper
 		///</summary>
 		public int UpDateUserMsg(string strvalue,string ziduan, object id)
 		{
-            return DbHelper.ExecuteSql(string.Format("update obsalia_UserMsg set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(string.Format("update obsalia_UserMsg set {0} where {1}=@id", strvalue, ziduan), new SqlParameter("@id", id));
         }
 		///<summary>
 		///通过一个主键值得到其一整条记录
@@ -235,10 +235,8 @@ namespace Obsalia.DataHelper
             string[] paraList = {pagesize.ToString(),((curpage-1)*pagesize).ToString(),where,orderid,IsDel.ToString()};
 			if(curpage==1)
 				strSql.AppendFormat("select Top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where IsDel={4}{2}{3}",paraList);
-			else if(orderid.ToLower().LastIndexOf("desc")>0)
-				strSql.AppendFormat("select top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID<(select min(UserMsgID) from (select top {1} UserMsgID from obsalia_UserMsg where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",paraList);
 			else
-				strSql.AppendFormat("select top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID>(select max(UserMsgID) from (select top {1} UserMsgID from obsalia_UserMsg where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",paraList);
+				strSql.AppendFormat("select top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID not in(select top {1} UserMsgID from obsalia_UserMsg where IsDel={4}{2}{3}) and IsDel={4}{2}{3}",paraList);
 			return DbHelper.ExecuteReader(strSql.ToString());
 		}
 		///<summary>
@@ -250,10 +248,8 @@ namespace Obsalia.DataHelper
             string[] paraList = {pagesize.ToString(),((curpage-1)*pagesize).ToString(),where,orderid,IsDel.ToString()};
 			if(curpage==1)
 				strSql.AppendFormat("select Top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where IsDel={4}{2}{3}",paraList);
-			else if(orderid.ToLower().LastIndexOf("desc")>0)
-				strSql.AppendFormat("select top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID<(select min(UserMsgID) from (select top {1} UserMsgID from obsalia_UserMsg where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",paraList);
 			else
-				strSql.AppendFormat("select top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID>(select max(UserMsgID) from (select top {1} UserMsgID from obsalia_UserMsg where IsDel={4}{2}{3}) as tbtemp) and IsDel={4}{2}{3}",paraList);
+				strSql.AppendFormat("select top {0} [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID not in(select top {1} UserMsgID from obsalia_UserMsg where IsDel={4}{2}{3}) and IsDel={4}{2}{3}",paraList);
 			return DbHelper.ExecuteDateTable(strSql.ToString());
 		}
 		///<summary>

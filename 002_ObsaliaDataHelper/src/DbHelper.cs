@@ -475,7 +475,7 @@ namespace Obsalia.DataHelper
                     return sqlcmd.ExecuteReader(CommandBehavior.CloseConnection);
                 }
             }
-            catch (SqlException ex)
+            catch (Exception ex)
             {
                 ConnOpenOrClose(sqlcon, false);
                 throw ex;
@@ -499,7 +499,7 @@ namespace Obsalia.DataHelper
                     return sqlcmd.ExecuteReader(CommandBehavior.CloseConnection);
                 }
             }
-            catch (SqlException ex)
+            catch (Exception ex)
             {
                 ConnOpenOrClose(sqlcon, false);
                 throw ex;
@@ -534,7 +534,7 @@ namespace Obsalia.DataHelper
                     return sqlcmd.ExecuteReader(CommandBehavior.CloseConnection);
                 }
             }
-            catch (SqlException ex)
+            catch (Exception ex)
             {
                 ConnOpenOrClose(sqlcon, false);
                 throw ex;

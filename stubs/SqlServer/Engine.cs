@@ -475,6 +475,8 @@ namespace SqlServerStandIn
                     sql.RemoveRange(i, 3);
                     sql.InsertRange(i, Tokens(Now));
                 }
+                else if (t.Is("scope_identity") && i + 1 < sql.Count && sql[i + 1].Text == "(")
+                    sql[i] = new Token(TokenKind.Word, "last_insert_rowid");
                 else if (t.Text == "+" && t.Kind == TokenKind.Symbol && i > 0 && i + 1 < sql.Count && (IsText(sql, i - 1, scope) || IsText(sql, i + 1, scope)))
                     sql[i] = new Token(TokenKind.Symbol, "||");
                 else if (t.Kind == TokenKind.Variable)

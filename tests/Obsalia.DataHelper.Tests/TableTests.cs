@@ -28,7 +28,7 @@ namespace Obsalia.DataHelper.Tests
             db.AddOrUpAdmin(m, false);
             m = db.GetModel(id);
             Assert.Equal("new", m.Password);
-            Assert.Equal(3, m.LoginNum);
+            Assert.Equal(9, m.LoginNum);
             Assert.Equal(1, db.UpDateAdmin(new List<string> { "GroupGrades=5" }, id));
             Assert.Equal(5, db.GetValue("GroupGrades", id));
             Assert.Equal(1, db.GetCount(" and AdminID=" + id));
@@ -48,8 +48,9 @@ namespace Obsalia.DataHelper.Tests
             Assert.Equal("文章", Rows(db.GetList(1, 5, " and ArticleID=" + id, " order by ArticleID desc", 0), db.SetModel).Single().Title);
             m.Hits = 7;
             db.AddOrUpArticle(m, false);
-            Assert.Equal(1, db.UpDateArticle(new[] { new List<string> { "Hits", "Hits+1" } }, id));
+            Assert.Equal(1, db.UpDateArticle(new[] { new List<string> { "Hits", "8" } }, id));
             Assert.Equal(8, db.GetValue("Hits", id.ToString()));
+            Assert.Null(db.GetValue("Hits", ""));
             Assert.Equal(1, db.GetCount(0, " and ArticleID=" + id));
             Assert.Equal(1, db.DelArticle(id.ToString(), true, true));
             Assert.Null(db.GetModel(id));
@@ -86,20 +87,27 @@ namespace Obsalia.DataHelper.Tests
             Assert.Equal("分类", db.SetModel(db.GetTable(1, 5, " and ClassID=" + id, " order by ClassID", 0).Rows[0]).ClassName);
             m.ClassDir = "dir";
             db.AddOrUpClass(m, true);
-            Assert.Equal(1, db.UpDateClass(new[] { new List<string> { "Depth", "2" } }, id));
+            Assert.Equal(1, db.UpDateClass(new[] { new List<string> { "Depth", "2" }, new List<string> { "ClassName", "O'Neil" } }, id));
             Assert.Equal("dir", db.GetValue("ClassDir", id.ToString()));
+            Assert.Null(db.GetValue("ClassDir", ""));
             Assert.Equal(2, db.GetModel(id).Depth);
+            Assert.Equal("O'Neil", db.GetModel(id).ClassName);
             Assert.Equal(1, db.GetCount(0, " and ClassID=" + id));
             Assert.Equal(1, db.DelClass(id.ToString(), true, true));
             Assert.Null(db.GetModel(id));
+
+            int[] ids = new int[4];
+            for (int i = 0; i < 4; i++)
+                ids[i] = db.AddOrUpClass(Dated(new M_Class { ChannelID = 91, OrderID = 4 - i, ParentStr = "0," }), false);
+            Assert.Equal(new[] { ids[1], ids[0] }, Rows(db.GetList(2, 2, " and ChannelID=91", " order by OrderID", 0), db.SetModel).Select(c => c.ClassID));
         }
 
         [Fact]
         public void Friend()
         {
             DBFriend db = new DBFriend();
-            db.AddOrUpFriend(Dated(new M_Friend { UserID = "1", FUserID = "2", UserName = "甲", FUserName = "乙", FMsg = "hi" }), true);
-            int id = db.GetMaxID();
+            int id = db.AddOrUpFriend(Dated(new M_Friend { UserID = "1", FUserID = "2", UserName = "甲", FUserName = "乙", FMsg = "hi" }), true);
+            Assert.Equal(db.GetMaxID(), id);
             M_Friend m = db.GetModel(id);
             Assert.Equal("乙", m.FUserName);
             Assert.Equal(id, db.SetModel(db.GetDataTable(1, 5, " and FriendID=" + id, " order by FriendID desc", 0).Rows[0]).FriendID);
@@ -138,8 +146,8 @@ namespace Obsalia.DataHelper.Tests
         public void GuestBook()
         {
             DBGuestBook db = new DBGuestBook();
-            db.AddOrUpGuestBook(Dated(new M_GuestBook { yn = 1, UserName = "访客", Title = "留言", Content = "内容" }), true);
-            int id = db.GetMaxID();
+            int id = db.AddOrUpGuestBook(Dated(new M_GuestBook { yn = 1, UserName = "访客", Title = "留言", Content = "内容" }), true);
+            Assert.Equal(db.GetMaxID(), id);
             M_GuestBook m = db.GetModel(id);
             Assert.Equal("内容", m.Content);
             Assert.Equal(1, m.yn);
@@ -235,10 +243,11 @@ namespace Obsalia.DataHelper.Tests
             Assert.Equal("默认模板", Rows(db.GetList(1, 5, " and TempID=" + id, " order by TempID desc", 0), r => (string)r["TempName"]).Single());
             m.TempMode = 2;
             db.AddOrUpTemp(m, false);
-            Assert.Equal(1, db.UpDateTemp(new[] { new List<string> { "Explain", "N'说明'" } }, id));
+            Assert.Equal(1, db.UpDateTemp(new[] { new List<string> { "Explain", "说明" } }, id));
             Assert.Equal("说明", db.GetValue("Explain", id.ToString()));
             Assert.Equal(2, db.GetModel(id).TempMode);
-            Assert.Equal(1, db.GetCount(id, ""));
+            db.AddOrUpTemp(Dated(new M_Temp { TempName = "默认模板" }), true);
+            Assert.Equal(2, db.GetCount(id, " and TempName=N'默认模板'"));
             Assert.Equal(1, db.DelTemp(id.ToString(), false, true));
             Assert.Null(db.GetModel(id));
         }
@@ -276,7 +285,8 @@ namespace Obsalia.DataHelper.Tests
             m.Integral = 10;
             db.AddOrUpUser(m, false);
             Assert.Equal(1, db.UpDateUser(new List<string> { "LoginNum=LoginNum+1" }, id));
-            Assert.Equal(10, db.GetValue("Integral", id));
+            Assert.Equal(1, db.UpDateUser("Integral=Integral+1", "UserName", "用户甲"));
+            Assert.Equal(11, db.GetValue("Integral", id));
             Assert.Equal(1, db.GetModel(id).LoginNum);
             Assert.Equal(1, db.GetCount(" and UserID=" + id));
             Assert.Equal(1, db.DelUser(id.ToString(), true, true));
@@ -329,9 +339,9 @@ namespace Obsalia.DataHelper.Tests
         public void UserLog()
         {
             DBUserLog db = new DBUserLog();
-            db.AddOrUpUserLog(Dated(new M_UserLog { UserID = 5, UserName = "用户", LogMsg = "登录" }), true);
+            int id = db.AddOrUpUserLog(Dated(new M_UserLog { UserID = 5, UserName = "用户", LogMsg = "登录" }), true);
             M_UserLog m = Rows(db.GetList(1, 1, " and UserID=5", " order by UserLogID desc", 0), db.SetModel).Single();
-            int id = m.UserLogID;
+            Assert.Equal(id, m.UserLogID);
             Assert.Equal("登录", db.GetModel(id).LogMsg);
             m.LogMsg = "退出";
             db.AddOrUpUserLog(m, false);
