@@ -42,6 +42,7 @@ namespace Obsalia.DataHelperAccess
             if (b)
             {
                 DbHelper.ExecuteSql("insert into Yao_gamekaifu([gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl]) values(@gamename,@kfmc,@kftime,@kfurl,@kfzt,@kfczurl,@czjl)", ps);
+                model.id = GetMaxID();
             }
             else
             {
@@ -106,7 +107,7 @@ namespace Obsalia.DataHelperAccess
         /// <returns></returns>
         public int UpDateYao_gamekaifu(string strvalue, string ziduan, object id)
         {
-            return DbHelper.ExecuteSql(string.Format("update Yao_gamekaifu set {0} where {1}={2}", strvalue, ziduan, id));
+            return DbHelper.ExecuteSql(string.Format("update Yao_gamekaifu set {0} where {1}=@id", strvalue, ziduan), new OleDbParameter("@id", id));
         }
 
         /// <summary>
@@ -228,13 +229,9 @@ namespace Obsalia.DataHelperAccess
 
                 sb.AppendFormat("select Top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where 1=1{2}{3}", s);
             }
-            else if (orderid.ToLower().LastIndexOf("desc") > 0)
-            {
-                sb.AppendFormat("select top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where id<(select min(id) from (select top {1} id from Yao_gamekaifu where 1=1{2}{3}) as tbtemp) and 1=1{2}{3}", s);
-            }
             else
             {
-                sb.AppendFormat("select top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where id>(select max(id) from (select top {1} id from Yao_gamekaifu where 1=1{2}{3}) as tbtemp) and 1=1{2}{3}", s);
+                sb.AppendFormat("select top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where id not in(select top {1} id from Yao_gamekaifu where 1=1{2}{3}) and 1=1{2}{3}", s);
             }
             return DbHelper.ExecuteReader(sb.ToString());
         }
@@ -255,13 +252,9 @@ namespace Obsalia.DataHelperAccess
             {
                     sb.AppendFormat("select Top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where 1=1{2}{3}", s);
                 }
-                else if (orderid.ToLower().LastIndexOf("desc") > 0)
-                {
-                    sb.AppendFormat("select top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where id<(select min(id) from (select top {1} id from Yao_gamekaifu where 1=1{2}{3}) as tbtemp) and 1=1{2}{3}", s);
-                }
                 else
                 {
-                    sb.AppendFormat("select top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where id>(select max(id) from (select top {1} id from Yao_gamekaifu where 1=1{2}{3}) as tbtemp) and 1=1{2}{3}", s);
+                    sb.AppendFormat("select top {0} [gamename],[kfmc],[kftime],[kfurl],[kfzt],[kfczurl],[czjl],[id] from Yao_gamekaifu where id not in(select top {1} id from Yao_gamekaifu where 1=1{2}{3}) and 1=1{2}{3}", s);
                 }
             return DbHelper.ExecuteDateTable(sb.ToString());
         }

@@ -30,6 +30,14 @@ namespace System.Data.OleDb
             Size = size;
         }
 
+        /// <summary>The type comes from the value, as the provider infers it: Integer for an int, else VarWChar.</summary>
+        public OleDbParameter(string name, object value)
+        {
+            ParameterName = name;
+            Value = value;
+            OleDbType = value is int ? OleDbType.Integer : OleDbType.VarWChar;
+        }
+
         public OleDbType OleDbType { get; set; }
         public override object Value { get; set; }
         public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;

@@ -55,6 +55,10 @@ namespace Obsalia.DataHelperAccess.Tests
             Assert.Equal(first, db.SetModel(dt.Rows.Cast<DataRow>().Single()).id);
             dt = db.GetDataTable(2, 3, game, " order by id", 0);
             Assert.Equal(new[] { "S4", "S5b" }, dt.Rows.Cast<DataRow>().Select(r => db.SetModel(r).kfmc));
+            for (int i = 3; i >= 1; i--)
+                db.AddOrUpYao_gamekaifu(new M_Yao_gamekaifu { gamename = "Shield", kfmc = "T" + i, kftime = "2024-06-0" + i }, true);
+            Assert.Equal(new[] { "T2" }, Names(db, db.GetList(2, 1, " and gamename='Shield'", " order by kftime", 0)));
+            Assert.Equal(3, db.UpDateYao_gamekaifu("kfzt='open'", "gamename", "Shield"));
 
             Assert.Equal(1, db.UpDateYao_gamekaifu(new List<string> { "kfzt='open'", "kfurl='http://x'" }, first));
             Assert.Equal(2, db.UpDateYao_gamekaifu(new List<string> { "kfzt='open'" }, (first + 1) + "," + (first + 2)));
