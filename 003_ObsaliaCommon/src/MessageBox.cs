@@ -18,7 +18,7 @@ namespace Obsalia.Common
             msg =Utils.UrlEncode( msg.Replace("'","").Replace("\"","").Replace("\n","").Replace("\r","").Replace("\t","") );
             HttpResponse resp = HttpContext.Current.Response;
             // The relative path resolves one folder above the current page.
-            resp.Redirect("../ShowMsg.aspx?type=" + type + "&msg=" + msg + "&ref=" + refUrl + "");
+            resp.Redirect("../ShowMsg.aspx?type=" + type + "&msg=" + msg + "&ref=" + Utils.UrlEncode(refUrl) + "");
             HttpContext.Current.Response.End();
         }
 

@@ -31,15 +31,14 @@ namespace Obsalia.Common
 
             int newhight, newwidth;//创建两个保存缩小后高度和宽度的变量
 
-            // The factor is chosen by orientation: landscape uses the width factor, while portrait
-            // and square use the height factor. For example, a 1000x500 source in a 200x200 box
-            // gives pZoomw 5, so the result is 200x100.
-            if (bigsidewidth > bigsidehight)//如果目前选中原图宽度大于高度说明横切，则该照片的高取制定的高，宽在此基础上缩小一定的倍数
+            // The larger factor is used, so the result fits the box on both sides. For example, a
+            // 1000x500 source in a 200x200 box gives pZoomw 5, so the result is 200x100.
+            if (pZoomw > pZoomh)//如果横向缩小倍数大于纵向缩小倍数，则该照片的宽取制定的宽，高按同一倍数缩小
             {
                 newwidth = Convert.ToInt32(bigsidewidth / pZoomw);
                 newhight = Convert.ToInt32(bigsidehight / pZoomw);
             }
-            else//如果目前选中原图高度大于宽度说明是立切则该照片的宽取制定的宽，高在此基础上缩小一定的倍数
+            else//否则该照片的高取制定的高，宽按同一倍数缩小
             {
                 newwidth = Convert.ToInt32(bigsidewidth / pZoomh);
                 newhight = Convert.ToInt32(bigsidehight / pZoomh);
@@ -51,17 +50,17 @@ namespace Obsalia.Common
 
             //此代码示例演示了 GetThumbnailImage 方法的行为，该方法将从现有的图像返回缩略图。
 
-            Image newimage = bmp.GetThumbnailImage(newwidth, newhight, Callback, (IntPtr)0);
+            using (Image newimage = bmp.GetThumbnailImage(newwidth, newhight, Callback, (IntPtr)0))
+            {
+                //保存缩略图
+
+                newimage.Save(smallpic, System.Drawing.Imaging.ImageFormat.Jpeg);
 
 
-            //保存缩略图
+                //销毁Image对象
 
-            newimage.Save(smallpic, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-
-            //销毁Image对象
-
-            newimage.Dispose();
+                newimage.Dispose();
+            }
 		}
 
 
@@ -162,12 +161,12 @@ namespace Obsalia.Common
 
             // Uses the same sizing rule as ThumbnailImage, but draws into a new Bitmap instead of
             // calling GetThumbnailImage.
-            if (bigsidewidth > bigsidehight)//如果目前选中原图宽度大于高度说明横切，则该照片的高取制定的高，宽在此基础上缩小一定的倍数
+            if (pZoomw > pZoomh)//如果横向缩小倍数大于纵向缩小倍数，则该照片的宽取制定的宽，高按同一倍数缩小
             {
                 newwidth = Convert.ToInt32(bigsidewidth / pZoomw);
                 newhight = Convert.ToInt32(bigsidehight / pZoomw);
             }
-            else//如果目前选中原图高度大于宽度说明是立切则该照片的宽取制定的宽，高在此基础上缩小一定的倍数
+            else//否则该照片的高取制定的高，宽按同一倍数缩小
             {
                 newwidth = Convert.ToInt32(bigsidewidth / pZoomh);
                 newhight = Convert.ToInt32(bigsidehight / pZoomh);

@@ -79,7 +79,7 @@ namespace Obsalia.Common
         }
 
         /// <summary>
-        /// 过滤script,form
+        /// 过滤script,form,事件属性和javascript:链接
         /// </summary>
         /// <param name="strHtml"></param>
         /// <returns></returns>
@@ -90,6 +90,8 @@ namespace Obsalia.Common
                 strHtml = Regex.Replace(strHtml, @"(?is)<(script)\b[^>]*>(?(?!\1\b).)*</\1>", string.Empty, RegexOptions.IgnoreCase);//过滤脚本
                 strHtml = Regex.Replace(strHtml, @"(?is)<(form)\b[^>]*>", string.Empty, RegexOptions.IgnoreCase);//过滤form
                 strHtml = Regex.Replace(strHtml, @"(?is)<(script)\b[^>]*>", string.Empty, RegexOptions.IgnoreCase);//过滤src脚本
+                strHtml = Regex.Replace(strHtml, @"(?is)(?<=<[^>]*)\s+on\w+\s*=\s*(""[^""]*""|'[^']*'|[^\s>]*)", string.Empty);//过滤事件属性
+                strHtml = Regex.Replace(strHtml, @"(?is)(?<=<[^>]*\s(href|src)\s*=\s*[""']?\s*)javascript:", string.Empty);//过滤javascript:链接
             }
             return strHtml;
         }
@@ -117,7 +119,7 @@ namespace Obsalia.Common
             try
             {
                 if (!string.IsNullOrEmpty(text))
-                    return HttpContext.Current.Server.UrlDecode(text);
+                    return HttpContext.Current != null ? HttpContext.Current.Server.UrlDecode(text) : HttpUtility.UrlDecode(text);
                 else
                     return "";
             }
@@ -207,7 +209,7 @@ namespace Obsalia.Common
             try
             {
                 if (!string.IsNullOrEmpty(text))
-                    return HttpContext.Current.Server.UrlEncode(text);
+                    return HttpContext.Current != null ? HttpContext.Current.Server.UrlEncode(text) : HttpUtility.UrlEncode(text);
                 else
                     return "";
             }
@@ -224,7 +226,7 @@ namespace Obsalia.Common
             try
             {
                 if (!string.IsNullOrEmpty(html))
-                    return HttpContext.Current.Server.HtmlEncode(html);
+                    return HttpUtility.HtmlEncode(html);
                 else
                     return "";
             }
@@ -241,7 +243,7 @@ namespace Obsalia.Common
             try
             {
                 if (!string.IsNullOrEmpty(html))
-                    return HttpContext.Current.Server.HtmlDecode(html);
+                    return HttpUtility.HtmlDecode(html);
                 else
                     return "";
             }
@@ -309,7 +311,7 @@ namespace Obsalia.Common
             string Second = DateTime.Now.Second.ToString();
             string Millisecond = DateTime.Now.Millisecond.ToString();
             string Name = "";
-            Random ran = new Random();
+            Random ran = new Random(Guid.NewGuid().GetHashCode());
             switch (type)
             {
                 case "Y": Name = Year; break;
@@ -319,14 +321,14 @@ namespace Obsalia.Common
                 case "Min": Name = Minute; break;
                 case "S": Name = Second; break;
                 case "MS": Name = Millisecond; break;
-                case "1": Name = Year + Month; break;
-                case "2": Name = Year + Month + Day; break;
-                case "8": Name = Year + Month + Day + Hour; break;
-                case "9": Name = Year + Month + Day + Hour + Minute; break;
-                case "3": Name = Year + Month + Day + Hour + Minute + Second + Millisecond; break;
-                case "4": Name = Hour + Minute + Second + Millisecond; break;
-                case "5": Name = Md5Hash(Year + Month + Day + Hour + Minute + Second + Millisecond, 32); break;
-                case "6": Name = Year + Month + Day + Hour + Minute + Second + Millisecond + "_" + ran.Next(); break;
+                case "1": Name = DateTime.Now.ToString("yyyyMM"); break;
+                case "2": Name = DateTime.Now.ToString("yyyyMMdd"); break;
+                case "8": Name = DateTime.Now.ToString("yyyyMMddHH"); break;
+                case "9": Name = DateTime.Now.ToString("yyyyMMddHHmm"); break;
+                case "3": Name = DateTime.Now.ToString("yyyyMMddHHmmssfff"); break;
+                case "4": Name = DateTime.Now.ToString("HHmmssfff"); break;
+                case "5": Name = Md5Hash(DateTime.Now.ToString("yyyyMMddHHmmssfff"), 32); break;
+                case "6": Name = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + ran.Next(); break;
                 case "7": Name = ran.Next().ToString(); break;
                 default: break;
             }
@@ -479,7 +481,7 @@ namespace Obsalia.Common
         /// <returns></returns>
         public static int RandomNum(int min,int max)
         {
-            Random rnd = new Random();
+            Random rnd = new Random(Guid.NewGuid().GetHashCode());
             return rnd.Next(min,max);
         }
 
@@ -501,7 +503,7 @@ namespace Obsalia.Common
                 case "h": num = Utils.ToInt(difference.TotalHours); break;
                 case "m": num = Utils.ToInt(difference.TotalMinutes); break;
                 case "s": num = Utils.ToInt(difference.TotalSeconds); break;
-                case "mn": num = Utils.ToInt(difference.TotalMilliseconds); break;
+                case "mn": num = Utils.ToInt(Math.Min(difference.TotalMilliseconds, int.MaxValue)); break;
 
                 default: break;
             }
@@ -725,7 +727,7 @@ namespace Obsalia.Common
                     ubb = ubb.Replace(m.Value, "");
                 }
                 else
-                    ubb = ubb.Replace(m.Value, string.Format("<br/><img onload=\"javascript:if(this.width>440)this.width=440;\" src=\"{0}\" alt=\"img\"/>", HttpUtility.HtmlAttributeEncode(url)));
+                    ubb = ubb.Replace(m.Value, string.Format("<br/><img onload=\"javascript:if(this.width>440)this.width=440;\" src=\"{0}\" alt=\"img\"/>", HttpUtility.HtmlAttributeEncode(m.Groups[2].Value.Trim())));
             }
             return ubb;
         }

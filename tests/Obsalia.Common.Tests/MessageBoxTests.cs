@@ -24,8 +24,8 @@ namespace Obsalia.Common.Tests
         public void ShowGoesToShowMsg()
         {
             string page = Web.Run(() => { MessageBox.Show("He said \"hi\"\n& bye", 2, "/x"); return ""; });
-            Assert.Contains("href=\"/ShowMsg.aspx?type=2&msg=He+said+hi%26+bye&ref=/x\"", page);
-            page = Web.Get("/ShowMsg.aspx?type=2&msg=He+said+hi%26+bye&ref=/x");
+            Assert.Contains("href=\"/ShowMsg.aspx?type=2&msg=He+said+hi%26+bye&ref=%2fx\"", page);
+            page = Web.Get("/ShowMsg.aspx?type=2&msg=He+said+hi%26+bye&ref=%2fx");
             Assert.Contains("<h3>错误提示</h3>", page);
             Assert.Contains("<p>He said hi&amp; bye</p>", page);
             Assert.Contains("<a href=\"/x\">", page);
@@ -35,6 +35,9 @@ namespace Obsalia.Common.Tests
             Assert.Contains("<h3>成功提示</h3>", page);
             Assert.Contains("<p>保存成功</p>", page);
             Assert.Contains("<a href=\"javascript:history.back(-1);\">", page);
+
+            url = Regex.Match(Web.Run(() => { MessageBox.Show("保存成功", 1, "/list.aspx?id=1&page=2"); return ""; }), "href=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("<a href=\"/list.aspx?id=1&amp;page=2\">", Web.Get(url));
         }
     }
 }

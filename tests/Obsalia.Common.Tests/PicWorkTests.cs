@@ -17,10 +17,17 @@ namespace Obsalia.Common.Tests
         {
             new PicWork().ThumbnailImage(new Bitmap(1000, 500), Out("thumb.jpg"), 200, 200);
             new PicWork().SPImage(new Bitmap(300, 600), Out("sp.jpg"), 200, 200);
+            new PicWork().ThumbnailImage(new Bitmap(1000, 500), Out("thumb2.jpg"), 400, 100);
+            new PicWork().SPImage(new Bitmap(1000, 500), Out("sp2.jpg"), 400, 100);
             using (Image thumb = Image.FromFile(Out("thumb.jpg")), sp = Image.FromFile(Out("sp.jpg")))
             {
                 Assert.Equal(new Size(200, 100), thumb.Size);
                 Assert.Equal(new Size(100, 200), sp.Size);
+            }
+            using (Image thumb = Image.FromFile(Out("thumb2.jpg")), sp = Image.FromFile(Out("sp2.jpg")))
+            {
+                Assert.Equal(new Size(200, 100), thumb.Size);
+                Assert.Equal(new Size(200, 100), sp.Size);
             }
         }
 

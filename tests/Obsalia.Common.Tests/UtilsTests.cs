@@ -14,15 +14,16 @@ namespace Obsalia.Common.Tests
             Assert.Equal("", Utils.ClearSql(null));
             Assert.Equal("a1 or 11", Utils.ClearSqlz("a'=1;-- or (1)=1#"));
             Assert.Equal("<p>a</p>b", Utils.ReplaceScript("<p>a</p><SCRIPT>alert(1)</script><form action=\"x\">b<script src=\"y.js\">"));
+            Assert.Equal("<b>x</b><a href=\"show()\">y</a>", Utils.ReplaceScript("<b onclick=\"show()\">x</b><a href=\"javascript:show()\">y</a>"));
             Assert.Equal("标题很长..", Utils.TitleCut("标题很长的文章", 4));
             Assert.Equal("短", Utils.TitleCut("短", 4));
-            Assert.Equal("<br/><img onload=\"javascript:if(this.width>440)this.width=440;\" src=\"http://a/b.png\" alt=\"img\"/>", Utils.UbbToHtml("[img]http://a/B.PNG[/img][img]x.bmp[/img]"));
+            Assert.Equal("<br/><img onload=\"javascript:if(this.width>440)this.width=440;\" src=\"http://a/B.PNG\" alt=\"img\"/>", Utils.UbbToHtml("[img]http://a/B.PNG[/img][img]x.bmp[/img]"));
             Assert.Equal("it&#39;s &amp; &#123;x} &#94; 50&#37;", Web.Run(() => Utils.EncodeHtml("it's%20&amp;%20{x}%20^%2050%25<script>go()</script>")));
             Assert.Equal("a+b%26c%3d%e4%b8%ad", Web.Run(() => Utils.UrlEncode("a b&c=中")));
             Assert.Equal("a b&c=中", Web.Run(() => Utils.UrlDecode("a+b%26c%3d%e4%b8%ad")));
             Assert.Equal("&lt;a href=&quot;x&quot;&gt;", Web.Run(() => Utils.HtmlEncode("<a href=\"x\">")));
             Assert.Equal("<a href=\"x\">", Web.Run(() => Utils.HtmlDecode("&lt;a href=&quot;x&quot;&gt;")));
-            Assert.Equal("", Utils.UrlEncode("a b"));
+            Assert.Equal("a+b", Utils.UrlEncode("a b"));
         }
 
         [Fact]
