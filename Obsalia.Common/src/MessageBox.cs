@@ -91,7 +91,7 @@ namespace Obsalia.Common
             HttpContext.Current.Response.End();
         }
 
-        public static void Ajax(string url, string MetPot, bool b)
+        public static void Ajax(string url, string method, bool b)
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             // Unlike the other methods, this output has no script tags, so it must be written
@@ -115,12 +115,12 @@ namespace Obsalia.Common
             if (b == true)
             {
                
-                sb.AppendLine("   ajaxbackhttp.open(\"" + HttpUtility.JavaScriptStringEncode(MetPot) + "\", \"" + HttpUtility.JavaScriptStringEncode(url) + "\", true);");
+                sb.AppendLine("   ajaxbackhttp.open(\"" + HttpUtility.JavaScriptStringEncode(method) + "\", \"" + HttpUtility.JavaScriptStringEncode(url) + "\", true);");
    
             }
             else
             {
-                sb.AppendLine("   ajaxbackhttp.open(\"" + HttpUtility.JavaScriptStringEncode(MetPot) + "\", \"" + HttpUtility.JavaScriptStringEncode(url) + "\", false);");
+                sb.AppendLine("   ajaxbackhttp.open(\"" + HttpUtility.JavaScriptStringEncode(method) + "\", \"" + HttpUtility.JavaScriptStringEncode(url) + "\", false);");
             }
 
 

@@ -50,7 +50,7 @@ namespace Obsalia.Common
 
             //此代码示例演示了 GetThumbnailImage 方法的行为，该方法将从现有的图像返回缩略图。
 
-            using (Image newimage = bmp.GetThumbnailImage(newwidth, newhight, Callback, (IntPtr)0))
+            using (Image newimage = bmp.GetThumbnailImage(newwidth, newhight, Callback, IntPtr.Zero))
             {
                 //保存缩略图
 
