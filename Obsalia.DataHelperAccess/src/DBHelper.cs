@@ -23,7 +23,7 @@ namespace Obsalia.DataHelperAccess
             {
                 if (obj == DBNull.Value)
                 {
-                    return Convert.ToDouble(0);
+                    return 0;
                 }
                 else
                 {
@@ -33,7 +33,7 @@ namespace Obsalia.DataHelperAccess
             }
             catch
             {
-                return Convert.ToDouble(0);
+                return 0;
             }
         }
 
