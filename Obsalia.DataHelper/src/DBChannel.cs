@@ -174,14 +174,14 @@ namespace Obsalia.DataHelper//sqlserver模块
         public int DelChannel(string ids, bool b,bool isdel)
         {
             int i = 0;
-            SqlParameter parameter1 = new SqlParameter("@IDS", SqlDbType.VarChar);
-            parameter1.Value = ids;
+            SqlParameter parameter = new SqlParameter("@IDS", SqlDbType.VarChar);
+            parameter.Value = ids;
             if (isdel)
             {
                 if (b)
                 {
                     string cmdtext = "delete from obsalia_Channel where ChannelID=@IDS";
-                    i = DbHelper.ExecuteSql(cmdtext, parameter1);
+                    i = DbHelper.ExecuteSql(cmdtext, parameter);
                 }
                 else
                 {
@@ -195,7 +195,7 @@ namespace Obsalia.DataHelper//sqlserver模块
                 if (b)
                 {
                     string cmdtext = "update obsalia_Channel set IsDel=1 where ChannelID=@IDS";
-                    i = DbHelper.ExecuteSql(cmdtext, parameter1);
+                    i = DbHelper.ExecuteSql(cmdtext, parameter);
                 }
                 else
                 {

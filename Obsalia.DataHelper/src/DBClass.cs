@@ -256,21 +256,21 @@ namespace Obsalia.DataHelper
         public int DelClass(string ids, bool b, bool isdel)
         {
             int i = 0;
-            SqlParameter parameter1 = new SqlParameter("@IDS", SqlDbType.VarChar);
-            parameter1.Value = ids;
+            SqlParameter parameter = new SqlParameter("@IDS", SqlDbType.VarChar);
+            parameter.Value = ids;
             SqlParameter[] idParameters;
-            string idNames = BuildIdParameters(ids, parameter1, out idParameters);
+            string idNames = BuildIdParameters(ids, parameter, out idParameters);
             if (isdel)     //真删
             {
                 if (b)
-                    i = DbHelper.ExecuteSql("delete from obsalia_Class where ClassID=@IDS", parameter1);
+                    i = DbHelper.ExecuteSql("delete from obsalia_Class where ClassID=@IDS", parameter);
                 else
                     i = DbHelper.ExecuteSql("delete from obsalia_Class where ClassID in(" + idNames + ")", idParameters);
             }
             else   //假删
             {
                 if (b)
-                    i = DbHelper.ExecuteSql("update obsalia_Class set IsDel=1 where ClassID=@IDS", parameter1);
+                    i = DbHelper.ExecuteSql("update obsalia_Class set IsDel=1 where ClassID=@IDS", parameter);
                 else
                     i = DbHelper.ExecuteSql("update obsalia_Class set IsDel=1 where ClassID in(" + idNames + ")", idParameters);
 

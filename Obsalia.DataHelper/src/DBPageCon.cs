@@ -258,26 +258,26 @@ namespace Obsalia.DataHelper
 			{
 				if (!b)
 				{
-					string strsql1 = "delete from obsalia_PageCon where PageConID=@IDS";
-					val = DbHelper.ExecuteSql(strsql1, parameter);				
+					string strSql = "delete from obsalia_PageCon where PageConID=@IDS";
+					val = DbHelper.ExecuteSql(strSql, parameter);				
 				}
 				else
 				{					
-					string strsq = "delete from obsalia_PageCon where PageConID in("+ToIdList(ids)+")";
-					val = DbHelper.ExecuteSql(strsq, parameter);	
+					string strSql = "delete from obsalia_PageCon where PageConID in("+ToIdList(ids)+")";
+					val = DbHelper.ExecuteSql(strSql, parameter);	
 				}
 			}
 			else
 			{
 				if (!b)
 				{
-					string strsql1 = "update obsalia_PageCon set IsDel=1 where PageConID=@IDS";
-					val = DbHelper.ExecuteSql(strsql1, parameter);				
+					string strSql = "update obsalia_PageCon set IsDel=1 where PageConID=@IDS";
+					val = DbHelper.ExecuteSql(strSql, parameter);				
 				}
 				else
 				{					
-					string strsq = "update obsalia_PageCon set IsDel=1 where PageConID in("+ToIdList(ids)+")";
-					val = DbHelper.ExecuteSql(strsq, parameter);	
+					string strSql = "update obsalia_PageCon set IsDel=1 where PageConID in("+ToIdList(ids)+")";
+					val = DbHelper.ExecuteSql(strSql, parameter);	
 				}
 			}			
 			return val;

@@ -41,18 +41,18 @@ namespace Obsalia.DataHelper
 		///</summary>
 		public int UpDateUserLog(List<string> StrValue,int ID)
 		{
-			StringBuilder builder1 = new StringBuilder();
-            builder1.Append("update obsalia_UserLog set ");
+			StringBuilder strSql = new StringBuilder();
+            strSql.Append("update obsalia_UserLog set ");
 			for(int i=0; i<StrValue.Count; i++)
 			{
-				builder1.Append(StrValue[i].ToString());
+				strSql.Append(StrValue[i].ToString());
 				if(i>=StrValue.Count-1)
 					break;
-				builder1.Append(",");
+				strSql.Append(",");
 			}
-            builder1.Append(" where UserLogID=");
-            builder1.Append(ID.ToString());
-			return DbHelper.ExecuteSql(builder1.ToString());
+            strSql.Append(" where UserLogID=");
+            strSql.Append(ID.ToString());
+			return DbHelper.ExecuteSql(strSql.ToString());
 		}
 		///<summary>
 		///更新一个属性值
@@ -66,10 +66,10 @@ namespace Obsalia.DataHelper
 		///</summary>
         public M_UserLog GetModel(int id)
 		{
-			SqlParameter parameter1 = new SqlParameter("@id",SqlDbType.Int);
-			parameter1.Value = id;
+			SqlParameter parameter = new SqlParameter("@id",SqlDbType.Int);
+			parameter.Value = id;
 			M_UserLog model = new M_UserLog();
-			SqlDataReader dr = DbHelper.ExecuteReader("select [UserID],[UserName],[LogMsg],[LogDate],[IsDel],[UserLogID] from obsalia_UserLog where UserLogID=@id", parameter1);
+			SqlDataReader dr = DbHelper.ExecuteReader("select [UserID],[UserName],[LogMsg],[LogDate],[IsDel],[UserLogID] from obsalia_UserLog where UserLogID=@id", parameter);
 			if (dr.Read())	
 			{
 				model.UserID = DbHelper.ToInt(dr["UserID"]);
@@ -159,12 +159,12 @@ namespace Obsalia.DataHelper
 		///</summary>
 		private static string SafeIds(string ids)
 		{
-			StringBuilder builder1 = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			if(ids!=null)
 				foreach(char ch in ids)
 					if((ch>='0' && ch<='9') || ch==',' || ch=='-' || char.IsWhiteSpace(ch))
-						builder1.Append(ch);
-			return builder1.Length > 0 ? builder1.ToString() : "0";
+						sb.Append(ch);
+			return sb.Length > 0 ? sb.ToString() : "0";
 		}
 		///<summary>
 		///根据条件删除记录

@@ -51,36 +51,36 @@ namespace Obsalia.DataHelper
 		///</summary>
 		public int UpDateUserMsg(List<string> StrValue,int ID)
 		{
-			StringBuilder builder1 = new StringBuilder();
-            builder1.Append("update obsalia_UserMsg set ");
+			StringBuilder strSql = new StringBuilder();
+            strSql.Append("update obsalia_UserMsg set ");
 			for(int i=0; i<StrValue.Count; i++)
 			{
-				builder1.Append(StrValue[i].ToString());
+				strSql.Append(StrValue[i].ToString());
 				if(i>=StrValue.Count-1)
 					break;
-				builder1.Append(",");
+				strSql.Append(",");
 			}
-            builder1.Append(" where UserMsgID=");
-            builder1.Append(ID.ToString());
-			return DbHelper.ExecuteSql(builder1.ToString());
+            strSql.Append(" where UserMsgID=");
+            strSql.Append(ID.ToString());
+			return DbHelper.ExecuteSql(strSql.ToString());
 		}
 		///<summary>更新多个字段
 		///</summary>
 		public int UpDateUserMsg(List<string> StrValue,string IDs)
 		{
-			StringBuilder builder1 = new StringBuilder();
-            builder1.Append("update obsalia_UserMsg set ");
+			StringBuilder strSql = new StringBuilder();
+            strSql.Append("update obsalia_UserMsg set ");
 			for(int i=0; i<StrValue.Count; i++)
 			{
-				builder1.Append(StrValue[i].ToString());
+				strSql.Append(StrValue[i].ToString());
 				if(i>=StrValue.Count-1)
 					break;
-				builder1.Append(",");
+				strSql.Append(",");
 			}
-            builder1.Append(" where UserMsgID in(");
-            builder1.Append(SafeIds(IDs));
-            builder1.Append(")");
-			return DbHelper.ExecuteSql(builder1.ToString());
+            strSql.Append(" where UserMsgID in(");
+            strSql.Append(SafeIds(IDs));
+            strSql.Append(")");
+			return DbHelper.ExecuteSql(strSql.ToString());
 		}
 		///<summary>
 		///更新一个属性值
@@ -94,10 +94,10 @@ namespace Obsalia.DataHelper
 		///</summary>
         public M_UserMsg GetModel(int id)
 		{
-			SqlParameter parameter1 = new SqlParameter("@id",SqlDbType.Int);
-			parameter1.Value = id;
+			SqlParameter parameter = new SqlParameter("@id",SqlDbType.Int);
+			parameter.Value = id;
 			M_UserMsg model = new M_UserMsg();
-			SqlDataReader dr = DbHelper.ExecuteReader("select [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID=@id", parameter1);
+			SqlDataReader dr = DbHelper.ExecuteReader("select [Title],[MsgContent],[MsgType],[toUserID],[toUserName],[FromUserName],[FromUserID],[FromDate],[IsDel],[IsRead],[UserMsgID] from obsalia_UserMsg where UserMsgID=@id", parameter);
 			if (dr.Read())	
 			{
 				model.Title = Convert.ToString(dr["Title"]);
@@ -202,12 +202,12 @@ namespace Obsalia.DataHelper
 		///</summary>
 		private static string SafeIds(string ids)
 		{
-			StringBuilder builder1 = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			if(ids!=null)
 				foreach(char ch in ids)
 					if((ch>='0' && ch<='9') || ch==',' || ch=='-' || char.IsWhiteSpace(ch))
-						builder1.Append(ch);
-			return builder1.ToString();
+						sb.Append(ch);
+			return sb.ToString();
 		}
 		///<summary>
 		///根据条件删除记录
